@@ -1,0 +1,153 @@
+namespace FarseerGames.DiverGame.Levels
+{
+    using System;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Ink;
+    using System.Windows.Media.Animation;
+    using System.Windows.Shapes;
+    using FarseerGames.DiverGame.GameObjects;
+    using FarseerGames.DiverGame.Levels;
+    using FarseerGames.FarseerGame;
+    using FarseerGames.FarseerPhysics.Mathematics;
+    using FarseerGames.FarseerGame.Controller;
+
+    using System.Text;
+    using FarseerGames.FarseerGame.PhysicsSystem;
+    using FarseerGames.DiverGame.GameObjects.Buoys;
+    using FarseerGames.DiverGame.GameObjects.SpringBoard;
+
+
+    public partial class GameLevelD9 : DiverLevel
+    {
+        private DiverLevelState diverLevelState = new DiverLevelState();
+
+        private Path landscapePath;
+
+        //this is a friction constant for the 2d game that is not from this planet
+        private float landscapeFrictionCoeficient = .95f;
+
+        public GameLevelD9()
+        {
+            InitializeComponent();
+
+            layoutRoot = LayoutRoot;
+        }
+
+        public override void Initialize()
+        {
+            Game.Instance.FramerateVisibility = Visibility.Collapsed;
+            SetBuoys();
+            SetLandscape();
+            SetDivingBoards();
+            SetDiver();
+
+
+            diverLevelState.Id = 7;
+            diverLevelState.BackgroundScene = "FarseerGames.DiverGame.Scene2";
+            diverLevelState.DiverStartPosition = ConvertUnits.ToSimUnits(543, 319);
+            diverLevelState.IsBuoyEnabled = true;
+            diverLevelState.IsNavigationEnabled = true;
+            diverLevelState.ShowStartMessage = false;
+            diverLevelState.Message = GetMessage();
+            diverLevelState.MessageTitle = "First Dive";
+            diverLevelState.WaveGeneratorMax = 4;
+            diverLevelState.WaveGeneratorMin = -4;
+            diverLevelState.WaveGeneratorStep = 2;
+
+
+            SetState(diverLevelState);
+            base.Initialize();
+        }
+
+        void SetDiver()
+        {
+            DiverState diverState = new DiverState();
+            diverState.IsFootAnchored = false;
+
+            diverLevelState.DiverState = diverState;
+
+
+        }
+
+        void SetBuoys()
+        {
+            BuoysState buoysState = new BuoysState();
+
+            float anchorX = 271;
+            float xOffset = 75;
+            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(anchorX + xOffset, 539);
+            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(anchorX + xOffset + 10, 589);
+
+            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(anchorX, 589);
+            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(anchorX + 10, 539);
+            diverLevelState.BuoysState = buoysState;
+        }
+
+        void SetDivingBoards()
+        {
+            SpringboardSystemState springboardSystemState = new SpringboardSystemState();
+            SpringboardState springboardState1 = new SpringboardState();
+
+            springboardState1.BoardSize = ConvertUnits.ToSimUnits(100, 8);
+            springboardState1.SpringConstant = 210;
+            springboardState1.DampningConstant = 5;
+            springboardState1.PowerFactor = 8;
+            springboardState1.IsFacingRight = false;
+            springboardState1.TargetAngle = 0;
+            springboardState1.Position = ConvertUnits.ToSimUnits(691, 441);
+
+            springboardSystemState.Add(springboardState1);
+            diverLevelState.SpringboardSystemState = springboardSystemState;
+        }
+
+
+        void SetLandscape()
+        {
+            LandscapeSystemState landscapeSystemState = new LandscapeSystemState();
+            int i = 0;
+            //landscape is a path of a specific name
+            landscapePath = LayoutRoot.FindName("Landscape" + i.ToString()) as Path;
+
+            while (landscapePath != null)
+            {
+                LandscapeState landscapeState = new LandscapeState();
+                landscapeState.FrictionCoeficient = landscapeFrictionCoeficient;
+                landscapeState.LandscapeVertices =
+                    EntityFactory.GetVerticesFromPath(landscapePath);
+                if (i == 0) landscapeState.IsStartPlatform = true;
+                landscapeSystemState.Add(landscapeState);
+                diverLevelState.LandscapeSystemState = landscapeSystemState;
+                i++;
+                landscapePath = LayoutRoot.FindName("Landscape" + i.ToString()) as Path;
+            }
+        }
+
+        string GetMessage()
+        {
+            StringBuilder messageBuilder = new StringBuilder();
+            messageBuilder.AppendLine("Use the back-flip arrow to practice leaping off the platform into the water.  You will be scored by how smoothly you enter the water either head or feet first.");
+            messageBuilder.AppendLine("");
+            messageBuilder.AppendLine("To complete the levels beyond this simple dive you must: ");
+            messageBuilder.AppendLine("1. Use each diving board at least once. (If one exists)");
+            messageBuilder.AppendLine("2. Land in the water between the buoys.");
+            messageBuilder.AppendLine("3. Get dive-score greater than or equal to 7.5");
+            messageBuilder.AppendLine("");
+            messageBuilder.AppendLine("Dive Well !");
+
+            return messageBuilder.ToString();
+        }
+
+        public override void Update(TimeSpan elapsedTime)
+        {
+
+            base.Update(elapsedTime);
+        }
+
+        public override void Draw(TimeSpan elapsedTime)
+        {
+            base.Draw(elapsedTime);
+        }
+    }
+
+}

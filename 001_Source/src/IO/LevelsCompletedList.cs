@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace FarseerGames.DiverGame.IO
+{
+    public class LevelsCompletedList : List<int>
+    {
+    }
+}

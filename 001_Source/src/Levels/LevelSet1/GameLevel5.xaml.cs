@@ -1,0 +1,137 @@
+using System;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using System.Windows.Shapes;
+using FarseerGames.DiverGame.GameObjects;
+using FarseerGames.FarseerGame.PhysicsSystem;
+using FarseerGames.FarseerGame;
+using FarseerGames.FarseerPhysics.Mathematics;
+using FarseerGames.DiverGame.UI;
+using FarseerGames.DiverGame.IO;
+
+namespace FarseerGames.DiverGame.Levels
+{
+	public partial class GameLevel5 : DiverLevel
+	{
+		private Path landscapePath;
+		private DiverLevelState diverLevelState = new DiverLevelState();
+
+		public GameLevel5()
+		{
+			InitializeComponent();
+			layoutRoot = LayoutRoot;
+		}
+
+		public override void Initialize()
+		{
+			FarseerGames.FarseerGame.Game.Instance.FramerateVisibility = System.Windows.Visibility.Collapsed;
+
+			SetBuoys();
+			SetLandscape();
+			SetDivingBoards();
+			SetDiver();
+
+			diverLevelState.Id = 3;
+			diverLevelState.BackgroundScene = "FarseerGames.DiverGame.Scene1";
+			diverLevelState.DiverStartPosition = ConvertUnits.ToSimUnits(292, 141);
+			diverLevelState.IsBuoyEnabled = true;
+			diverLevelState.IsNavigationEnabled = true;
+			diverLevelState.ShowStartMessage = false;
+			diverLevelState.Message = GetMessage();
+			diverLevelState.MessageTitle = "First Dive";
+
+			diverLevelState.WaveGeneratorMax = 10f;
+			diverLevelState.WaveGeneratorMin = -10f;
+			diverLevelState.WaveGeneratorStep = 3f;
+
+			SetState(diverLevelState);
+
+			base.Initialize();
+			if (!GameState.Instance.HasSeenResetMessage)
+			{
+				FarseerGames.DiverGame.UI.MessageBox divingBoardMessageBox = new FarseerGames.DiverGame.UI.MessageBox();
+				divingBoardMessageBox.Closed += new EventHandler(divingBoardMessageBox_Closed);
+				divingBoardMessageBox.Show("Quick Tip" + Environment.NewLine + "Once started, a dive can be reset at anytime." + Environment.NewLine + "Click the center of the screen for a quick reset. Click off-center to reset plus show menu buttons.", "Ok", DialogStyle.Modal);
+			}
+		}
+
+		private void divingBoardMessageBox_Closed(object sender, EventArgs e)
+		{
+			GameState.Instance.HasSeenResetMessage = true;
+			GameState.Save();
+		}
+
+		private void SetDiver()
+		{
+			DiverState diverState = new DiverState();
+			diverState.IsFootAnchored = false;
+
+			diverLevelState.DiverState = diverState;
+		}
+
+		private void SetBuoys()
+		{
+			BuoysState buoysState = new BuoysState();
+			float xOffSet = 375;
+			float yOffSet = 40;
+			buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(xOffSet + yOffSet, 539);
+			buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(xOffSet + yOffSet + 10, 589);
+			buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(xOffSet, 589);
+			buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(xOffSet + 10, 539);
+
+			diverLevelState.BuoysState = buoysState;
+		}
+
+		private void SetDivingBoards()
+		{
+			SpringboardSystemState springboardSystemState = new SpringboardSystemState();
+			diverLevelState.SpringboardSystemState = springboardSystemState;
+		}
+
+		private void SetLandscape()
+		{
+			LandscapeSystemState landscapeSystemState = new LandscapeSystemState();
+			int i = 0;
+			landscapePath = (Path)LayoutRoot.FindName("Landscape" + i.ToString());
+			while (landscapePath != null)
+			{
+				LandscapeState landscapeState = new LandscapeState();
+				landscapeState.LandscapeVertices = EntityFactory.GetVerticesFromPath(landscapePath);
+				if (i == 0)
+					landscapeState.IsStartPlatform = true;
+				landscapeSystemState.Add(landscapeState);
+				diverLevelState.LandscapeSystemState = landscapeSystemState;
+				i++;
+				landscapePath = (Path)LayoutRoot.FindName("Landscape" + i.ToString());
+			}
+		}
+
+		private string GetMessage()
+		{
+			StringBuilder message = new StringBuilder();
+			message.AppendLine("Use the back-flip arrow to practice leaping off the platform into the water.  You will be scored by how smoothly you enter the water either head or feet first.");
+			message.AppendLine("");
+			message.AppendLine("To complete the levels beyond this simple dive you must: ");
+			message.AppendLine("1. Use each diving board at least once. (If one exists)");
+			message.AppendLine("2. Land in the water between the buoys.");
+			message.AppendLine("3. Get dive-score greater than or equal to 7.5");
+			message.AppendLine("");
+			message.AppendLine("Dive Well !");
+			return message.ToString();
+		}
+
+
+		public override void Update(TimeSpan elapsedTime)
+		{
+			base.Update(elapsedTime);
+		}
+
+		public override void Draw(TimeSpan elapsedTime)
+		{
+			base.Draw(elapsedTime);
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace FarseerGames.DiverGame.UI
+{
+    public partial class LevelNavigationPanel : UserControl
+    {
+        public event RoutedEventHandler PreviousLevelClick;
+        public event RoutedEventHandler DiveAgainClick;
+        public event RoutedEventHandler NextLevelClick;
+
+
+        public LevelNavigationPanel()
+        {
+            InitializeComponent();
+            Loaded += new RoutedEventHandler(LevelNavigationPanel_Loaded);
+        }
+
+        void LevelNavigationPanel_Loaded(object sender, RoutedEventArgs e)
+        {
+            btnNextLevel.ButtonText = "Next Level >>";
+            btnPreviousLevel.ButtonText = "<< Previous Level";
+        }
+
+        private void btnPreviousLevel_Click(object sender, RoutedEventArgs e)
+        {
+            if (PreviousLevelClick != null)
+            {
+                PreviousLevelClick(sender, e);
+            }
+        }
+
+        private void btnDiveAgain_Click(object sender, RoutedEventArgs e)
+        {
+            if (DiveAgainClick != null)
+            {
+                DiveAgainClick(sender, e);
+            }
+        }
+
+        private void btnNextLevel_Click(object sender, RoutedEventArgs e)
+        {
+            if (NextLevelClick != null)
+            {
+                NextLevelClick(sender, e);
+            }
+        }
+    }
+}

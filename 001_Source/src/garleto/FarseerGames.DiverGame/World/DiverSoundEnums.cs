@@ -1,0 +1,50 @@
+namespace FarseerGames.DiverGame.World
+{
+    public static class DiverSounds
+    {
+        // Tune volume constants carefully as sounds change
+        public struct Volume
+        {
+            public const float Respawn = 0.9f;
+            public const float Pain = 0.3f;
+            public const float Grunt = 0.3f;
+            public const float DivingBoard = 0.4f;
+            public const float Buoy = 0.3f;
+
+            // Note that the range of volumes used for specific splash cues
+            // is a tuning parameter to distinguish between splash categories
+            // in the scoring system
+            public const float SplashSmall = 0.4f;
+            public const float SplashMedium = 0.6f;
+            public const float SplashLarge = 0.4f;
+        }
+
+        public struct Name
+        {
+            public const int SmallSplash = 1;
+            public const int MediumSplash = 2;
+            public const int LargeSplash = 3;
+
+            public const int DivingBoard = 4;
+
+            public const int RespawnStart = 5;
+            public const int RespawnEnd = 6;
+
+            public const int BodyImpact1 = 7;
+            public const int BodyImpact2 = 8;
+
+            public const int Pain1 = 9;
+            public const int Pain2 = 10;
+            public const int Pain3 = 11;
+
+            public const int NeckBreak1 = 12;
+            public const int NeckBreak2 = 13;
+
+            public const int Grunt1 = 14;
+            public const int Grunt2 = 15;
+
+            public const int Waves = 16;
+            public const int Buoy = 17;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace FarseerGames.DiverGame2.Levels
+{
+    public partial class GameLevel11 : UserControl
+    {
+        public GameLevel11()
+        {
+            // Required to initialize variables
+            InitializeComponent();
+        }
+    }
+}

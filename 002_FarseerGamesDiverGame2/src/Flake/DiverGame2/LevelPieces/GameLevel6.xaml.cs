@@ -1,0 +1,13 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace FarseerGames.DiverGame2.Levels {
+    public partial class GameLevel6 : UserControl {
+        public GameLevel6() {
+            // Required to initialize variables
+            InitializeComponent();
+        }
+    }
+}
