@@ -1,0 +1,43 @@
+// Stand-in for Silverlight's System.Windows.Browser.HtmlPage / HtmlWindow: navigation is printed on stdout.
+using System;
+
+namespace System.Windows.Browser
+{
+    public static class HtmlPage
+    {
+        private static readonly HtmlWindow window = new HtmlWindow();
+
+        public static HtmlWindow Window
+        {
+            get { return window; }
+        }
+
+        public static bool IsEnabled
+        {
+            get { return true; }
+        }
+    }
+
+    public sealed class HtmlWindow
+    {
+        internal HtmlWindow()
+        {
+        }
+
+        public void Navigate(Uri navigateToUri)
+        {
+            Navigate(navigateToUri, "_self");
+        }
+
+        public HtmlWindow Navigate(Uri navigateToUri, string target)
+        {
+            return Navigate(navigateToUri, target, "");
+        }
+
+        public HtmlWindow Navigate(Uri navigateToUri, string target, string targetFeatures)
+        {
+            Console.WriteLine("navigate: " + navigateToUri.OriginalString);
+            return this;
+        }
+    }
+}

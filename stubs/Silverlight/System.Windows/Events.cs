@@ -1,0 +1,17 @@
+// Stand-in for Silverlight's System.Windows routed event arguments and handlers.
+using System;
+
+namespace System.Windows
+{
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
+
+    public class RoutedEventArgs : EventArgs
+    {
+        public object OriginalSource { get; internal set; }
+    }
+
+    public class ExceptionRoutedEventArgs : RoutedEventArgs
+    {
+        public Exception ErrorException { get; internal set; }
+    }
+}
