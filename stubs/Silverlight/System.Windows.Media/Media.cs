@@ -1,4 +1,4 @@
-// Stand-in for Silverlight's System.Windows.Media brushes, collections, enums, CompositionTarget and cache modes.
+// Stand-in for Silverlight's System.Windows.Media brushes, collections, enums, CompositionTarget (RenderingEventArgs) and cache modes.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -110,7 +110,12 @@ namespace System.Windows.Media
         internal static void RaiseRendering()
         {
             if (Rendering != null)
-                Rendering(null, EventArgs.Empty);
+                Rendering(null, new RenderingEventArgs { RenderingTime = System.Windows.Interop.PluginHost.Now });
         }
+    }
+
+    public sealed class RenderingEventArgs : EventArgs
+    {
+        public TimeSpan RenderingTime { get; internal set; }
     }
 }
