@@ -66,8 +66,9 @@ namespace FarseerGames.DiverGame
             SpringboardSprungCount = springboardSprungCount;
             Velocity = diver.torsoAppendage.Body.LinearVelocity;
             Speed = Velocity.Length();
-            NormalizedVelocity = new Vector2(Velocity.X, Velocity.Y);
-            NormalizedVelocity.Normalize();
+            Vector2 normalizedVelocity = new Vector2(Velocity.X, Velocity.Y);
+            if (Speed > 0) normalizedVelocity.Normalize();
+            NormalizedVelocity = normalizedVelocity;
             Vector2 perpVelocity;
             perpVelocity.X = -NormalizedVelocity.Y;
             perpVelocity.Y = NormalizedVelocity.X;

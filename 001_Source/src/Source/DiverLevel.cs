@@ -11,7 +11,6 @@ using FarseerGames.DiverGame.UI;
 using FarseerGames.DiverGame.World;
 using FarseerGames.FarseerGame;
 using FarseerGames.FarseerGame.PhysicsSystem;
-using FarseerGames.FarseerGame.Utilities;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Mathematics;
 using System.Windows.Threading;
@@ -769,7 +768,7 @@ namespace FarseerGames.DiverGame.Levels
 
             if (geom.Tag != null && ((CollisionTag)geom.Tag).CollisionTagId == CollisionEnums.CollisionTagId.Torso)
             {
-                if (status == Status.Resetting)
+                if (status == Status.Resetting || status == Status.ShowingScore)
                     return;
 
                 inWater = true;
@@ -794,7 +793,8 @@ namespace FarseerGames.DiverGame.Levels
                     ShowScore();
                 }
 
-                ShowLevelNavigationPanel(false);
+                if (IsNavigationEnabled)
+                    ShowLevelNavigationPanel(false);
             }
         }
 

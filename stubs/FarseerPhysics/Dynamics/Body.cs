@@ -117,8 +117,10 @@ namespace FarseerGames.FarseerPhysics.Dynamics
             return position + Vector2.Rotate(localPosition, totalRotation);
         }
 
+        /// <summary>Back to rest: no motion, no pending force, upright (the games re-place bodies after it by position only).</summary>
         public void ResetDynamics()
         {
+            totalRotation = 0;
             linearVelocity = Vector2.Zero;
             angularVelocity = 0;
             force = Vector2.Zero;

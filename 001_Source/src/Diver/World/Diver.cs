@@ -268,6 +268,9 @@ namespace FarseerGames.DiverGame.World
                 torsoAppendage.Body.Enabled = value;
                 torsoAppendage.Geom.CollisionEnabled = value;
 
+                upperArmAppendage.Body.Enabled = value;
+                upperArmAppendage.Geom.CollisionEnabled = value;
+
                 forearmAppendage.Body.Enabled = value;
                 forearmAppendage.Geom.CollisionEnabled = value;
 

@@ -1,13 +1,11 @@
 using System;
 using System.Windows;
-using FarseerGames.FarseerGame.GameComponents;
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerForce;
 using System.Windows.Controls;
 using FarseerGames.DiverGame.GameObjects;
 using FarseerGames.DiverGame.IO;

@@ -1,19 +1,16 @@
 using System;
 using System.Windows;
-using FarseerGames.FarseerGame.GameComponents;
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerForce;
 using System.Windows.Controls;
 using FarseerGames.DiverGame.GameObjects;
 using FarseerGames.DiverGame.IO;
 using FarseerGames.DiverGame.UI;
 using System.Text;
-using FarseerGames.DiverGame.Displays;
 using Path = System.Windows.Shapes.Path;
 using MessageBox = FarseerGames.DiverGame.UI.MessageBox;
 

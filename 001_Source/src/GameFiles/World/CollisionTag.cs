@@ -1,4 +1,4 @@
-using CollisionEnums;
+using static FarseerGames.DiverGame.World.CollisionEnums;
 
 namespace FarseerGames.DiverGame.World
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerGame.Screens;
 using FarseerGames.FarseerGame.ScreenSystem;
 
 namespace FarseerGames.DiverGame.Levels

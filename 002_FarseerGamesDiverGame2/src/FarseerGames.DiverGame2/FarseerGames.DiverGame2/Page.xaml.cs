@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using FarseerGames.FarseerGame;
 using System.Windows.Media;
-using FarseerGames.DiverGame2.ScreenGroups;
 using FarseerGames.DiverGame2.IO;
 using FarseerGames.DiverGame2.Levels;
 using FarseerGames.FarseerGame.ScreenSystem;

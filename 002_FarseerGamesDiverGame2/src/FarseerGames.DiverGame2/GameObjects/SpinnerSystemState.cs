@@ -9,7 +9,6 @@ using System.Windows.Shapes;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerPhysics.Mathematics;
-using FarseerGames.DiverGame2.Domain;
 using FarseerGames.DiverGame2.World;
 
 namespace FarseerGames.DiverGame2.GameObjects

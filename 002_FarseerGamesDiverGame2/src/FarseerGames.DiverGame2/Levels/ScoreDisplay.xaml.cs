@@ -71,6 +71,10 @@ namespace FarseerGames.DiverGame2.Levels
                 BetweenBuoysValue.Foreground = noBrush;
             }
 
+            bool usedSpringboards = score.SpringboardCount == score.SpringboardSprungCount;
+            UsedSpringboardsValue.Text = usedSpringboards ? "Yes" : "No";
+            UsedSpringboardsValue.Foreground = usedSpringboards ? yesBrush : noBrush;
+
             if (showCompleted)
             {
                 if (score.TotalScore == 100f)

@@ -52,7 +52,7 @@ namespace FarseerGames.DiverGame2.Levels
 
         public void ResetIndex() 
         {
-            LevelSet.ResetIndex();
+            CurrentLevelIndex = 0;
         }
 
         public void LoadLevel(int index)

@@ -56,7 +56,7 @@ namespace FarseerGames.DiverGame2.UI
             _grid = new Grid();
             _popup.Child = _grid;
 
-            if (style != DialogStyle.Notify)
+            if (style != DialogStyle.NonModal)
             {
                 // Create fullscreen canvas to hold "outside" area
                 _canvas = new Canvas();

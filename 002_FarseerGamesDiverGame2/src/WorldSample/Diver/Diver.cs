@@ -1,7 +1,7 @@
 namespace FarseerGames.DiverGame2.World
 {
     using System;
-    using CollisionEnums;
+    using static CollisionEnums;
     using FarseerGame;
     using FarseerGame.PhysicsSystem;
     using FarseerPhysics;

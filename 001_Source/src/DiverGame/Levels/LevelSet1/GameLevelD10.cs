@@ -10,12 +10,9 @@ namespace FarseerGames.DiverGame.Levels
     using FarseerGames.DiverGame.Levels;
     using FarseerGames.FarseerGame;
     using FarseerGames.FarseerPhysics.Mathematics;
-    using FarseerGames.FarseerGame.Controller;
 
     using System.Text;
     using FarseerGames.FarseerGame.PhysicsSystem;
-    using FarseerGames.DiverGame.GameObjects.Buoys;
-    using FarseerGames.DiverGame.GameObjects.SpringBoard;
 
 
     public partial class GameLevelD10 : DiverLevel

@@ -1,7 +1,7 @@
 using FarseerGames.FarseerGame;
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerPhysics.Collisions;
-using FarseerGames.DiverGame.World.CollisionEnums;
+using static FarseerGames.DiverGame.World.CollisionEnums;
 using FarseerGames.DiverGame.World;
 
 namespace FarseerGames.DiverGame.GameObjects

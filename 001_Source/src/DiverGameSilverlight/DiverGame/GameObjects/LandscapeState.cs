@@ -1,5 +1,4 @@
 using FarseerGames.FarseerPhysics.Collisions;
-using FarseerGames.DiverGame.World.CollisionEnums;
 using FarseerGames.DiverGame.World;
 using System.Collections.Generic;
 

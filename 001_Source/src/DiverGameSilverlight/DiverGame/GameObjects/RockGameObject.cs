@@ -9,7 +9,6 @@ using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
 using FarseerGames.FarseerPhysics.Mathematics;
-using FarseerGames.DiverGame.World.CollisionEnums;
 using FarseerGames.DiverGame.World;
 
 namespace FarseerGames.DiverGame.GameObjects

@@ -4,7 +4,6 @@ using FarseerGames.FarseerGame;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerGame.PhysicsSystem;
-using FarseerGames.DiverGame.World.CollisionEnums;
 using FarseerGames.DiverGame.World;
 
 namespace FarseerGames.DiverGame.GameObjects

@@ -5,21 +5,12 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using Rectangle=System.Windows.Shapes.Rectangle;
-using FarseerGames.DiverGame.ExtensionMethods;
-using FarseerGames.DiverGame.GameStateManagement;
+using FarseerGames.FarseerGame;
 using FarseerGames.FarseerGame.ScreenSystem;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.DiverGame.GameObjects;
-using FarseerGames.FarseerGame.Physics.Factories;
-using FarseerGames.DiverGame.GameObjects.Buoys;
-using FarseerGames.DiverGame.GameObjects.Threads;
-using FarseerGames.DiverGame.GameObjects.DivingBoards;
-using FarseerGames.DiverGame.GameObjects.Diver;
 using FarseerGames.FarseerGame.PhysicsSystem;
-using FarseerGames.FarseerGame.Physics.Controllers;
-using FarseerGames.FarseerGame.Physics.DisplayObjects;
 using FarseerGames.DiverGame.Levels;
-using FarseerGames.DiverGame.GameObjects.Screens;
 using FarseerGames.DiverGame.IO;
 
 namespace FarseerGames.DiverGame.Levels

@@ -1,7 +1,5 @@
 using FarseerGames.DiverGame.IO;
-using FarseerGames.DiverGame.ExtensionMethods;
 using FarseerGames.DiverGame.GameObjects;
-using FarseerGames.FarseerGame.Physics.Factories;
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerGame;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FarseerGames.DiverGame.ExtensionMethods;
 using FarseerGames.DiverGame.IO;
 
 namespace FarseerGames.DiverGame.Levels

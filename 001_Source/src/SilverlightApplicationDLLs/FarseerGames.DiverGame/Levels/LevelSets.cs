@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FarseerGames.DiverGame.ExtensionMethods;
 using FarseerGames.DiverGame.Levels;
 
 namespace FarseerGames.DiverGame.Levels

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using FarseerGames.FarseerPhysics.Factories;
 using FarseerGames.FarseerGame;
 using FarseerGames.DiverGame2.World;
-using FarseerGames.DiverGame2.Domain;
 
 namespace FarseerGames.DiverGame2.GameObjects
 {

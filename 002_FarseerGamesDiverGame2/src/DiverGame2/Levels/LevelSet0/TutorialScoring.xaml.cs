@@ -5,11 +5,9 @@ using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using FarseerGames.FarseerPhysics.Collisions;
 using FarseerGames.FarseerPhysics.Dynamics;
-using FarseerGames.DiverGame2.GameSystems;
 using FarseerGames.DiverGame2.UI;
 
 using FarseerGames.DiverGame2.GameObjects;
-using FarseerGames.DiverGame2.GameBodies;
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerGame;

@@ -6,12 +6,9 @@ using FarseerGames.FarseerPhysics.Mathematics;
 using System.Windows.Controls;
 
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerGame.Base;
-using FarseerGames.FarseerGame.Controllers;
 
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerGame.DrawingSystem;
-using FarseerGames.FarseerGame.DataCaptureSystem;
 
 namespace FarseerGames.DiverGame2.GameObjects
 {

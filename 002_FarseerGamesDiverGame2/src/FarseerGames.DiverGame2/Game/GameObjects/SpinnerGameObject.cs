@@ -10,12 +10,9 @@ using System.Windows.Shapes;
 using FarseerGames.DiverGame2.World;
 
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerGame.Base;
-using FarseerGames.FarseerGame.Controllers;
 
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerGame.DrawingSystem;
-using FarseerGames.FarseerGame.DataCaptureSystem;
 
 using FarseerGames.FarseerPhysics.Factories;
 

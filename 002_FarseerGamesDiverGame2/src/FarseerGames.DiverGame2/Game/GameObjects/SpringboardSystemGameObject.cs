@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 
 using FarseerGames.FarseerPhysics.Mathematics;
-using FarseerGames.FarseerGame.Base;
-using FarseerGames.FarseerGame.Controllers;
-using FarseerGames.FarseerGame.Player.JoystickPlayer;
 
 namespace FarseerGames.DiverGame2.GameObjects
 {

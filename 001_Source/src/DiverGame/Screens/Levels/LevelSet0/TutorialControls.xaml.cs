@@ -6,8 +6,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using FarseerGames.DiverGame.GameObjects;
-using FarseerGames.DiverGame.PhysicsSystem;
-using FarseerGames.DiverGame.Utilities.Tweening;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerGame.PhysicsSystem;

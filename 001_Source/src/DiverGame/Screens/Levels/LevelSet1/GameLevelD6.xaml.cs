@@ -4,12 +4,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using FarseerGames.DiverGame.GameObjects;
-using FarseerGames.DiverGame.PhysicsSystem;
 using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerGame;
-using FarseerGames.DiverGame.LevelSet0;
 
 namespace FarseerGames.DiverGame.Levels
 {

@@ -5,7 +5,6 @@ using FarseerGames.DiverGame.IO;
 using FarseerGames.DiverGame.UI;
 using FarseerGames.FarseerGame;
 using FarseerGames.FarseerGame.PhysicsSystem;
-using FarseerGames.FarseerGame.Utilities;
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.DiverGame.Levels;
 using System;

@@ -4,11 +4,7 @@ using System.Windows.Controls;
 using FarseerGames.FarseerPhysics.Mathematics;
 
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerGame.Base;
-using FarseerGames.FarseerGame.Controllers;
 using FarseerGames.FarseerGame.PhysicsSystem;
-using FarseerGames.FarseerGame.DataCaptureSystem;
-using FarseerGames.FarseerGame.Player.JoystickPlayer;
 
 using FarseerGames.FarseerPhysics.Dynamics.Joints;
 using FarseerGames.FarseerGame.DrawingSystem;

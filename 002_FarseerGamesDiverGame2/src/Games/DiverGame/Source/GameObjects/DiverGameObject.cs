@@ -7,12 +7,9 @@ using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.DiverGame2.World;
 
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerGame.Base;
-using FarseerGames.FarseerGame.Controllers;
 
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerGame.DrawingSystem;
-using FarseerGames.FarseerGame.DataCaptureSystem;
 
 namespace FarseerGames.DiverGame2.GameObjects
 {

@@ -2,15 +2,12 @@ using System;
 using System.Windows.Controls;
 
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerGame.Base;
-using FarseerGames.FarseerGame.Controllers;
 
 using FarseerGames.FarseerPhysics.Mathematics;
 using FarseerGames.FarseerPhysics.Collisions;
 
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerGame.DrawingSystem;
-using FarseerGames.FarseerGame.DataCaptureSystem;
 
 using System.Windows.Media;
 using System.Windows.Shapes;

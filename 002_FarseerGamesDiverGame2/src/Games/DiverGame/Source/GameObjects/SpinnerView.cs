@@ -8,16 +8,10 @@ using System.Windows.Threading;
 
 using System.Collections.Generic;
 
-using FarseerGames.DiverGame2.Properties;
 using FarseerGames.DiverGame2.World;
 
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerGame.Base;
-using FarseerGames.FarseerGame.Controllers;
-using FarseerGames.FarseerGame.DataCaptureSystem;
 using FarseerGames.FarseerGame.DrawingSystem;
-using FarseerGames.FarseerGame.Player.JoystickPlayer;
-using FarseerGames.FarseerGame.PropertyBrowser;
 using FarseerGames.FarseerGame.RenderSystem;
 
 using FarseerGames.FarseerPhysics.Collisions;

@@ -7,11 +7,8 @@ using FarseerGames.FarseerPhysics.Dynamics.Springs;
 using FarseerGames.FarseerPhysics.Mathematics;
 
 using FarseerGames.FarseerGame;
-using FarseerGames.FarseerGame.Base;
-using FarseerGames.FarseerGame.Controllers;
 using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerGame.DrawingSystem;
-using FarseerGames.FarseerGame.DataCaptureSystem;
 
 namespace FarseerGames.DiverGame2.GameObjects
 {

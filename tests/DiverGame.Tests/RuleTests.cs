@@ -1,0 +1,105 @@
+using System;
+using FarseerGames.DiverGame;
+using FarseerGames.DiverGame.Levels;
+using FarseerGames.DiverGame.World;
+using FarseerGames.FarseerPhysics;
+using FarseerGames.FarseerPhysics.Mathematics;
+using Xunit;
+
+namespace FarseerGames.DiverGame.Tests
+{
+    /// <summary>
+    /// The rules the jobs rest on, played against the game's own classes without the page.
+    /// </summary>
+    public class RuleTests
+    {
+        private static LevelSet TwoScoredLevels(float firstHighScore)
+        {
+            var levelSet = new LevelSet { ScoringStartIndex = 0, ScoringEnabled = true };
+            levelSet.LevelDefList.Add(new LevelDef { Index = 0, HighScore = firstHighScore });
+            levelSet.LevelDefList.Add(new LevelDef { Index = 1 });
+            return levelSet;
+        }
+
+        [Fact]
+        public void NextLevelUnlocksWhenTheHighScoreReachesTheThreshold()
+        {
+            Assert.Equal(7.5f, LevelManager.Instance.HighScoreThreshold);
+            LevelManager.Instance.Initialize(TwoScoredLevels(7.4f));
+            Assert.False(LevelManager.Instance.NextLevelIsValid);
+            LevelManager.Instance.Initialize(TwoScoredLevels(7.5f));
+            Assert.True(LevelManager.Instance.NextLevelIsValid);
+            Assert.False(LevelManager.Instance.PreviousLevelIsValid);
+
+            // Before the scoring start (the first dives of set 1) the next level is always open.
+            var levelSets = new LevelSets();
+            levelSets.InitializeLevelSet(1);
+            LevelManager.Instance.Initialize(levelSets[1]);
+            Assert.True(LevelManager.Instance.NextLevelIsValid);
+            Assert.Equal(0f, levelSets[1].GetTotalScore());
+        }
+
+        private static Diver StandingDiver()
+        {
+            var diver = new Diver();
+            diver.FootSize = new Vector2(.32f, .12f);
+            diver.LowerLegSize = new Vector2(.16f, .52f);
+            diver.UpperLegSize = new Vector2(.2f, .52f);
+            diver.TorsoSize = new Vector2(.28f, .64f);
+            diver.UpperArmSize = new Vector2(.12f, .4f);
+            diver.ForearmSize = new Vector2(.1f, .4f);
+            diver.HeadSize = new Vector2(.28f, .32f);
+            diver.Position = new Vector2(5, 5);
+            diver.LoadPhysics(new PhysicsSimulator(Vector2.Zero));
+            return diver;
+        }
+
+        [Fact]
+        public void EntryScoreRewardsAStraightEntryAtAnySpeed()
+        {
+            Diver diver = StandingDiver();
+            var score = new Score(diver);
+
+            diver.torsoAppendage.Body.LinearVelocity = new Vector2(0, 8);
+            score.Calculate(true, 1, 1);
+            Assert.Equal(10f, score.TotalScore);
+
+            diver.torsoAppendage.Body.LinearVelocity = new Vector2(0, .01f);
+            score.Calculate(true, 1, 1);
+            Assert.Equal(10f, score.TotalScore);
+
+            diver.torsoAppendage.Body.LinearVelocity = new Vector2(8, 0);
+            score.Calculate(false, 2, 1);
+            Assert.Equal(0f, score.TotalScore);
+            Assert.False(score.IsBetweenBuoys);
+            Assert.Equal(2, score.SpringboardCount);
+        }
+
+        private static void Turn(Diver diver, Score score, params float[] rotations)
+        {
+            foreach (float rotation in rotations)
+            {
+                diver.torsoAppendage.Body.Rotation = rotation;
+                score.CountFlips();
+            }
+        }
+
+        [Fact]
+        public void FlipsAreCountedByHalfTurns()
+        {
+            Diver diver = StandingDiver();
+            var score = new Score(diver);
+
+            Turn(diver, score, 6.0f, 4.5f, 3.0f);
+            Assert.Equal(.5f, score.BackFlips);
+            Turn(diver, score, 1.2f, .5f, 6.0f);
+            Assert.Equal(1f, score.BackFlips);
+            Assert.Equal(0f, score.FrontFlips);
+
+            score.Reset();
+            Turn(diver, score, .5f, 2.0f, 3.5f, 5.0f, 6.0f, .3f);
+            Assert.Equal(1f, score.FrontFlips);
+            Assert.Equal(0f, score.BackFlips);
+        }
+    }
+}
