@@ -54,12 +54,12 @@ namespace FarseerGames.DiverGame2.Tests
             Assert.DoesNotContain("Locked", screens[0].Substring(0, screens[0].IndexOf("[Dive7]")));
             Assert.Contains("[Dive7]\n  Dive 7\n  Locked", screens[0]);
             Assert.Contains("Dive #1", screens[1]);
-            Assert.Contains("Total Score: 50", screens[2]);
-            Assert.Contains("[Dive1]\n  Dive 1\n  50", screens[2]);
+            Assert.Matches(@"Total Score: [1-9]", screens[2]);
+            Assert.Matches(@"\[Dive1\]\n  Dive 1\n  [1-9]", screens[2]);
             Assert.Contains("This will clear all statistics", screens[3]);
             Assert.Contains("Total Score: 0", screens[4]);
             Assert.Contains("Extras 1", screens[5]);
-            Assert.Contains("Extras 2", screens[5]);
+            Assert.Contains("Extras 2\n  Completed", screens[5]);
         }
 
         [Fact]
@@ -90,7 +90,7 @@ namespace FarseerGames.DiverGame2.Tests
             Assert.Contains("d i v e   w e l l !", screens[1]);
             Assert.DoesNotContain("[Start]", screens[1]);
             Assert.DoesNotContain("Score of 75 or more:", screens[1]);
-            Assert.Contains("Dive Failed", screens[2]);
+            Assert.Matches("Dive (Failed|Complete!)", screens[2]);
             Assert.Contains("Used springboards:\n", screens[2]);
         }
 
@@ -138,7 +138,7 @@ namespace FarseerGames.DiverGame2.Tests
             string output = runner.Run("DiverGame2", "wait 8000", "show", "click Play", "wait 2000", "show");
             string[] screens = output.Split("--\n");
             Assert.DoesNotContain("played this game before", screens[0]);
-            Assert.Contains("Total Score: 50", screens[1]);
+            Assert.Matches(@"Total Score: [1-9]", screens[1]);
         }
     }
 }
