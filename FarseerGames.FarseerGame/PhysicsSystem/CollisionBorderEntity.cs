@@ -6,7 +6,8 @@ using FarseerGames.FarseerPhysics.Mathematics;
 namespace FarseerGames.FarseerGame.PhysicsSystem
 {
     /// <summary>
-    /// Four static walls of the given thickness lining the inside of a width x height rectangle around center (sim units).
+    /// Four static walls of the given thickness around the outside of a width x height rectangle around center (sim units):
+    /// the levels start the diver as close as 26 px to the left edge.
     /// </summary>
     public class CollisionBorderEntity
     {
@@ -30,10 +31,10 @@ namespace FarseerGames.FarseerGame.PhysicsSystem
         #region public methods
         public void Initialize(PhysicsSimulator physicsSimulator)
         {
-            CreateWall(physicsSimulator, width, borderWidth, new Vector2(0, (borderWidth - height) / 2));
-            CreateWall(physicsSimulator, width, borderWidth, new Vector2(0, (height - borderWidth) / 2));
-            CreateWall(physicsSimulator, borderWidth, height, new Vector2((borderWidth - width) / 2, 0));
-            CreateWall(physicsSimulator, borderWidth, height, new Vector2((width - borderWidth) / 2, 0));
+            CreateWall(physicsSimulator, width + 2 * borderWidth, borderWidth, new Vector2(0, -(height + borderWidth) / 2));
+            CreateWall(physicsSimulator, width + 2 * borderWidth, borderWidth, new Vector2(0, (height + borderWidth) / 2));
+            CreateWall(physicsSimulator, borderWidth, height, new Vector2(-(width + borderWidth) / 2, 0));
+            CreateWall(physicsSimulator, borderWidth, height, new Vector2((width + borderWidth) / 2, 0));
         }
         #endregion
 

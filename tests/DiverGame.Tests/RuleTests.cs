@@ -11,6 +11,7 @@ namespace FarseerGames.DiverGame.Tests
     /// <summary>
     /// The rules the jobs rest on, played against the game's own classes without the page.
     /// </summary>
+    [Collection("in-process")]
     public class RuleTests
     {
         private static LevelSet TwoScoredLevels(float firstHighScore)

@@ -478,8 +478,10 @@ namespace FarseerGames.DiverGame.Levels
             startButton.SetValue(Canvas.ZIndexProperty, 10000);
             startButton.SetValue(Canvas.LeftProperty, Viewport.Width / 2d - startButton.Width / 2d);
             startButton.SetValue(Canvas.TopProperty, (Viewport.Height / 2d));
-            Viewport.Children.Add(startButton);
+            if (!Viewport.Children.Contains(startButton))
+                Viewport.Children.Add(startButton);
 
+            startButton.Click -= new RoutedEventHandler(startButton_Click);
             startButton.Click += new RoutedEventHandler(startButton_Click);
             status = Status.Inactive;
         }
@@ -527,6 +529,7 @@ namespace FarseerGames.DiverGame.Levels
             Page.Instance.TransitionTitleTo("d i v e   w e l l !");
             HideLevelNavigationPanel();
             HideStartButton();
+            MouseLeftButtonUp -= new MouseButtonEventHandler(DiverLevel_MouseLeftButtonUp);
             MouseLeftButtonUp += new MouseButtonEventHandler(DiverLevel_MouseLeftButtonUp);
             status = Status.Active;
             if (Started != null) Started(this, new RoutedEventArgs());
