@@ -67,7 +67,7 @@ namespace FarseerGames.DiverGame
             Velocity = diver.torsoAppendage.Body.LinearVelocity;
             Speed = Velocity.Length();
             Vector2 normalizedVelocity = new Vector2(Velocity.X, Velocity.Y);
-            if (Speed > 0) normalizedVelocity.Normalize();
+            normalizedVelocity.Normalize();
             NormalizedVelocity = normalizedVelocity;
             Vector2 perpVelocity;
             perpVelocity.X = -NormalizedVelocity.Y;

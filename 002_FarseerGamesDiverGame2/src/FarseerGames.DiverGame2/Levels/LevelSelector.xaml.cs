@@ -166,9 +166,9 @@ namespace FarseerGames.DiverGame2.Levels
             if (messageBox.DialogResult == MessageBox.YesNoDialogResult.Yes)
             {
 
-                GameState.Instance.LevelSets.Remove(LevelManager.Instance.LevelSet.Index);
-                GameState.Instance.LevelSets.InitializeLevelSet(LevelManager.Instance.LevelSet.Index);
-                LevelManager.Instance.Initialize(GameState.Instance.LevelSets[LevelManager.Instance.LevelSet.Index]);
+                GameState.Instance.LevelSets.Remove(CurrentLevelSetIndex);
+                GameState.Instance.LevelSets.InitializeLevelSet(CurrentLevelSetIndex);
+                LevelManager.Instance.Initialize(GameState.Instance.LevelSets[CurrentLevelSetIndex]);
                 GameState.Save();
 
 

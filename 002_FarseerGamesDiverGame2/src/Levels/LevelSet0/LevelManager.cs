@@ -52,7 +52,7 @@ namespace FarseerGames.DiverGame2.Levels
 
         public void ResetIndex() 
         {
-            CurrentLevelIndex = 0;
+            LevelSet.ResetIndex();
         }
 
         public void LoadLevel(int index)
