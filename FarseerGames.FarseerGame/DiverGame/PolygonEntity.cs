@@ -1,49 +1,17 @@
-using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
-using FarseerGames.FarseerPhysics.Dynamics;
-using FarseerGames.FarseerPhysics.Factories;
-using FarseerGames.FarseerPhysics.Mathematics;
 
 namespace FarseerGames.FarseerGame.PhysicsSystem
 {
     /// <summary>
-    /// A body with one polygon geom, made from world-space vertices: the body sits at their centroid.
+    /// Diver's part of PolygonEntity: one Geom.
     /// </summary>
-    public class PolygonEntity
+    public partial class PolygonEntity
     {
-        #region private members
-        private readonly Vertices vertices;
-        private readonly float mass;
-        #endregion
-
-        #region constructor
-        public PolygonEntity(Vertices vertices, float mass)
-        {
-            this.vertices = vertices;
-            this.mass = mass;
-        }
-        #endregion
-
-        #region public properties
-        public bool IsStatic { get; set; }
-        public Body Body { get; private set; }
         public Geom Geom { get; private set; }
-        #endregion
 
-        #region public methods
-        public void Initialize(PhysicsSimulator physicsSimulator)
+        private void AddGeom(Geom geom)
         {
-            Vector2 centroid = vertices.Count >= 3 ? vertices.GetCentroid() : Vector2.Zero;
-            Vertices localVertices = new Vertices();
-            foreach (Vector2 vertex in vertices)
-            {
-                localVertices.Add(vertex - centroid);
-            }
-            Body = BodyFactory.Instance.CreatePolygonBody(physicsSimulator, localVertices, mass);
-            Body.Position = centroid;
-            Body.IsStatic = IsStatic;
-            Geom = GeomFactory.Instance.CreatePolygonGeom(physicsSimulator, Body, localVertices);
+            Geom = geom;
         }
-        #endregion
     }
 }

@@ -1,43 +1,15 @@
 using System;
-using System.Windows.Controls;
-using System.Windows.Media;
-using System.Windows.Shapes;
-using FarseerGames.FarseerGame.PhysicsSystem;
-using FarseerGames.FarseerPhysics.Mathematics;
 
 namespace FarseerGames.FarseerGame.DrawingSystem
 {
     /// <summary>
-    /// Moves and rotates a polygon (points relative to the body) with its entity's body.
+    /// Diver's part of PolygonEntityView: drawn at the body's current position.
     /// </summary>
-    public class PolygonEntityView
+    public partial class PolygonEntityView
     {
-        #region Properties
-
-        private Polygon polygon;
-        public Polygon Polygon
-        {
-            set { polygon = value; }
-        }
-
-        private PolygonEntity polygonEntity;
-        public PolygonEntity PolygonEntity
-        {
-            set { polygonEntity = value; }
-        }
-
-        #endregion
-
-        #region Public Methods
-
         public void Draw(TimeSpan elapsedTime)
         {
-            Vector2 position = ConvertUnits.ToDisplayUnits(polygonEntity.Body.Position);
-            Canvas.SetLeft(polygon, position.X);
-            Canvas.SetTop(polygon, position.Y);
-            polygon.RenderTransform = new RotateTransform { Angle = polygonEntity.Body.Rotation * 180 / Math.PI };
+            Place(polygonEntity.Body.Position, polygonEntity.Body.Rotation);
         }
-
-        #endregion
     }
 }

@@ -1,56 +1,24 @@
 using System.Collections.Generic;
-using FarseerGames.FarseerPhysics;
 using FarseerGames.FarseerPhysics.Collisions;
-using FarseerGames.FarseerPhysics.Dynamics;
-using FarseerGames.FarseerPhysics.Factories;
-using FarseerGames.FarseerPhysics.Mathematics;
 
 namespace FarseerGames.FarseerGame.PhysicsSystem
 {
     /// <summary>
-    /// A body with polygon geoms (here one, the outline's convex hull), made from world-space vertices: the body sits at their centroid.
+    /// Diver 2's part of PolygonEntity: the geoms as a list (here one, the outline's convex hull).
     /// </summary>
-    public class PolygonEntity
+    public partial class PolygonEntity
     {
-        #region private members
-        private readonly Vertices vertices;
-        private readonly float mass;
         private readonly List<Geom> geoms = new List<Geom>();
-        #endregion
-
-        #region constructor
-        public PolygonEntity(Vertices vertices, float mass)
-        {
-            this.vertices = vertices;
-            this.mass = mass;
-        }
-        #endregion
-
-        #region public properties
-        public bool IsStatic { get; set; }
-        public Body Body { get; private set; }
 
         public List<Geom> Geom
         {
             get { return geoms; }
         }
-        #endregion
 
-        #region public methods
-        public void Initialize(PhysicsSimulator physicsSimulator)
+        private void AddGeom(Geom geom)
         {
-            Vector2 centroid = vertices.Count >= 3 ? vertices.GetCentroid() : Vector2.Zero;
-            Vertices localVertices = new Vertices();
-            foreach (Vector2 vertex in vertices)
-            {
-                localVertices.Add(vertex - centroid);
-            }
-            Body = BodyFactory.Instance.CreatePolygonBody(physicsSimulator, localVertices, mass);
-            Body.Position = centroid;
-            Body.IsStatic = IsStatic;
             geoms.Clear();
-            geoms.Add(GeomFactory.Instance.CreatePolygonGeom(physicsSimulator, Body, localVertices));
+            geoms.Add(geom);
         }
-        #endregion
     }
 }

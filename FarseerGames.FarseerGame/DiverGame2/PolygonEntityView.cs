@@ -1,46 +1,16 @@
-using System;
-using System.Windows.Controls;
-using System.Windows.Media;
-using System.Windows.Shapes;
-using FarseerGames.FarseerGame.PhysicsSystem;
 using FarseerGames.FarseerPhysics.Dynamics;
-using FarseerGames.FarseerPhysics.Mathematics;
 
 namespace FarseerGames.FarseerGame.DrawingSystem
 {
     /// <summary>
-    /// Moves and rotates a polygon (points relative to the body) with its entity's body,
-    /// interpolated between the last two physics steps.
+    /// Diver 2's part of PolygonEntityView: interpolated between the last two physics steps.
     /// </summary>
-    public class PolygonEntityView
+    public partial class PolygonEntityView
     {
-        #region Properties
-
-        private Polygon polygon;
-        public Polygon Polygon
-        {
-            set { polygon = value; }
-        }
-
-        private PolygonEntity polygonEntity;
-        public PolygonEntity PolygonEntity
-        {
-            set { polygonEntity = value; }
-        }
-
-        #endregion
-
-        #region Public Methods
-
         public void Draw(float interpolationFactor)
         {
             Body body = polygonEntity.Body;
-            Vector2 position = ConvertUnits.ToDisplayUnits(body._previousPosition + (body.Position - body._previousPosition) * interpolationFactor);
-            Canvas.SetLeft(polygon, position.X);
-            Canvas.SetTop(polygon, position.Y);
-            polygon.RenderTransform = new RotateTransform { Angle = body.Rotation * 180 / Math.PI };
+            Place(body._previousPosition + (body.Position - body._previousPosition) * interpolationFactor, body.Rotation);
         }
-
-        #endregion
     }
 }
