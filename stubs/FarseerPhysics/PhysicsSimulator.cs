@@ -73,31 +73,6 @@ namespace FarseerGames.FarseerPhysics
             if (!controllers.Contains(controller)) controllers.Add(controller);
         }
 
-        public void Remove(Body body)
-        {
-            bodies.Remove(body);
-        }
-
-        public void Remove(Geom geom)
-        {
-            geoms.Remove(geom);
-        }
-
-        public void Remove(Joint joint)
-        {
-            joints.Remove(joint);
-        }
-
-        public void Remove(Spring spring)
-        {
-            springs.Remove(spring);
-        }
-
-        public void Remove(Controller controller)
-        {
-            controllers.Remove(controller);
-        }
-
         public void Clear()
         {
             bodies.Clear();

@@ -70,7 +70,7 @@ namespace FarseerGames.DiverGame.Tests
         public void HowToPlayRunsTheTutorials()
         {
             string[] screens = Screens(new HostRunner().Run("DiverGame", Start, "click btnYes", "click HowToPlay", "wait 2000", "show",
-                "click TutorialControls", "wait 3000", "click ContinueButton", "wait 4000", "show", "click ReplayButton",
+                "click TutorialControls", "wait 3000", "click ContinueButton", "wait 4000", "show",
                 "click ContinueButton", "wait 500", "show", "click ContinueButton", "wait 3000", "show",
                 "click ContinueButton", "click ContinueButton", "click ContinueButton", "click ContinueButton", "click ContinueButton", "wait 3000", "show"));
             Assert.Contains("Control Basics", screens[0]);
@@ -144,12 +144,11 @@ namespace FarseerGames.DiverGame.Tests
         {
             var runner = new HostRunner();
             runner.Run("DiverGame", Script(Start, "click btnYes", "click Play", "wait 2000", "click GameLevel6", "wait 3000", "click btnYes",
-                GoodDive, "click MainMenu", "wait 3000"));
-            string[] screens = Screens(runner.Run("DiverGame", Start, "show", "click Play", "wait 2000", "click GameLevel1", "wait 3000", "show"));
+                GoodDive));
+            string[] screens = Screens(runner.Run("DiverGame", Start, "show", "click Play", "wait 2000", "show", "click GameLevel1", "wait 3000", "show"));
             Assert.DoesNotContain("Have you played", screens[0]);
-            Assert.DoesNotContain("Quick Tip", screens[1]);
-            screens = Screens(runner.Run("DiverGame", Start, "click Play", "wait 2000", "show"));
-            Assert.Contains("[GameLevel6]\n  Dive 1-6\n  Completed\n", screens[0]);
+            Assert.Contains("[GameLevel6]\n  Dive 1-6\n  Completed\n", screens[1]);
+            Assert.DoesNotContain("Quick Tip", screens[2]);
         }
     }
 }

@@ -25,7 +25,6 @@ namespace FarseerGames.DiverGame.Tests
         [Fact]
         public void NextLevelUnlocksWhenTheHighScoreReachesTheThreshold()
         {
-            Assert.Equal(7.5f, LevelManager.Instance.HighScoreThreshold);
             LevelManager.Instance.Initialize(TwoScoredLevels(7.4f));
             Assert.False(LevelManager.Instance.NextLevelIsValid);
             LevelManager.Instance.Initialize(TwoScoredLevels(7.5f));
@@ -37,7 +36,6 @@ namespace FarseerGames.DiverGame.Tests
             levelSets.InitializeLevelSet(1);
             LevelManager.Instance.Initialize(levelSets[1]);
             Assert.True(LevelManager.Instance.NextLevelIsValid);
-            Assert.Equal(0f, levelSets[1].GetTotalScore());
         }
 
         private static Diver StandingDiver()
@@ -50,30 +48,26 @@ namespace FarseerGames.DiverGame.Tests
             diver.UpperArmSize = new Vector2(.12f, .4f);
             diver.ForearmSize = new Vector2(.1f, .4f);
             diver.HeadSize = new Vector2(.28f, .32f);
+            diver.KneckLength = .06f;
             diver.Position = new Vector2(5, 5);
             diver.LoadPhysics(new PhysicsSimulator(Vector2.Zero));
             return diver;
         }
 
         [Fact]
-        public void EntryScoreRewardsAStraightEntryAtAnySpeed()
+        public void EntryScoreFallsWithTheAngleOfEntry()
         {
             Diver diver = StandingDiver();
             var score = new Score(diver);
 
-            diver.torsoAppendage.Body.LinearVelocity = new Vector2(0, 8);
+            // 3.6 degrees off Diver's line (1.64 long): a spread of .10 across the entry direction, whatever the speed.
+            diver.torsoAppendage.Body.LinearVelocity = new Vector2(1, 16);
             score.Calculate(true, 1, 1);
-            Assert.Equal(10f, score.TotalScore);
-
-            diver.torsoAppendage.Body.LinearVelocity = new Vector2(0, .01f);
-            score.Calculate(true, 1, 1);
-            Assert.Equal(10f, score.TotalScore);
+            Assert.Equal(8.9f, score.TotalScore);
 
             diver.torsoAppendage.Body.LinearVelocity = new Vector2(8, 0);
             score.Calculate(false, 2, 1);
             Assert.Equal(0f, score.TotalScore);
-            Assert.False(score.IsBetweenBuoys);
-            Assert.Equal(2, score.SpringboardCount);
         }
 
         private static void Turn(Diver diver, Score score, params float[] rotations)

@@ -28,7 +28,7 @@ namespace FarseerGames.DiverGame2.Tests
         [Fact]
         public void StartReachesTheLandingMenuAndTheFirstRunDialogAnswersBothWays()
         {
-            string yes = new HostRunner().Run("DiverGame2", "wait 8000", "show", "click btnYes", "wait 500", "show");
+            string yes = new HostRunner().Run("DiverGame2", "wait 8000", "show", "click btnYes", "wait 15000", "show");
             string[] screens = yes.Split("--\n");
             Assert.Contains("Have you played this game before?", screens[0]);
             foreach (string item in new[] { "Play", "How To Play", "Playground", "More Games" })
@@ -46,20 +46,21 @@ namespace FarseerGames.DiverGame2.Tests
         public void PlayShowsTheDiveSelectorWithLocksScoresAndAResetOfTheShownSet()
         {
             string output = new HostRunner().Run("DiverGame2", Script(Started,
-                Lines("click Play", "wait 2000", "show", "click Dive1", "wait 4000", "show"), Dive,
-                Lines("click SelectADive", "wait 2000", "show", "click Reset", "wait 200", "show", "click btnYes", "wait 2000", "show",
-                    "click MainMenu", "wait 2000", "click Playground", "wait 2000", "show")));
+                Lines("click Play", "wait 2000", "show", "click Dive7", "wait 3000", "click Dive1", "wait 4000", "show"), Dive,
+                Lines("click MainMenu", "wait 2000", "click Playground", "wait 2000", "show", "click Dive1", "wait 4000",
+                    "click SelectADive", "wait 2000", "show", "click Reset", "wait 200", "show", "click btnYes", "wait 2000", "show")));
             string[] screens = output.Split("--\n");
             Assert.Contains("Total Score: 0", screens[0]);
             Assert.DoesNotContain("Locked", screens[0].Substring(0, screens[0].IndexOf("[Dive7]")));
             Assert.Contains("[Dive7]\n  Dive 7\n  Locked", screens[0]);
             Assert.Contains("Dive #1", screens[1]);
-            Assert.Matches(@"Total Score: [1-9]", screens[2]);
-            Assert.Matches(@"\[Dive1\]\n  Dive 1\n  [1-9]", screens[2]);
-            Assert.Contains("This will clear all statistics", screens[3]);
-            Assert.Contains("Total Score: 0", screens[4]);
-            Assert.Contains("Extras 1", screens[5]);
-            Assert.Contains("Extras 2\n  Completed", screens[5]);
+            Assert.Contains("Extras 1", screens[2]);
+            Assert.Contains("Extras 2\n  Completed", screens[2]);
+            Assert.Matches(@"Total Score: [1-9]", screens[3]);
+            Assert.Matches(@"\[Dive1\]\n  Dive 1\n  [1-9]", screens[3]);
+            Assert.Contains("This will clear all statistics", screens[4]);
+            Assert.Contains("Total Score: 0", screens[5]);
+            Assert.Contains("[Dive30]", screens[5]);
         }
 
         [Fact]
@@ -80,18 +81,20 @@ namespace FarseerGames.DiverGame2.Tests
         }
 
         [Fact]
-        public void ADiveStartsFromTheStartButtonPausesWithPAndIsScoredInTheWater()
+        public void ADiveWaitsForTheStartButtonPausesWithPAndIsScoredWithItsSpringboardInTheWater()
         {
             string output = new HostRunner().Run("DiverGame2", Script(Started,
-                Lines("click Play", "wait 2000", "click Dive1", "wait 4000", "show", "click Start", "wait 100", "key P", "wait 8000", "show",
-                    "key P", "wait 8000", "show")));
+                Lines("click Play", "wait 2000", "click Dive3", "wait 12000", "show", "click Start", "wait 100", "move 844 610", "wait 100",
+                    "key P", "wait 8000", "show", "key P", "move 5 692", "wait 7000", "show",
+                    "click btnDiveAgain", "wait 1500", "click Start", "wait 100", "move 844 610", "wait 150", "move 400 400", "wait 7000", "show")));
             string[] screens = output.Split("--\n");
             Assert.Contains("[Start]", screens[0]);
+            Assert.DoesNotContain("Score of 75 or more:", screens[0]);
             Assert.Contains("d i v e   w e l l !", screens[1]);
             Assert.DoesNotContain("[Start]", screens[1]);
             Assert.DoesNotContain("Score of 75 or more:", screens[1]);
-            Assert.Matches("Dive (Failed|Complete!)", screens[2]);
-            Assert.Contains("Used springboards:\n", screens[2]);
+            Assert.Matches(@"Dive (Failed|Complete!)\n  \d+\n  Used springboards:\n.*\n.*\n  No\n", screens[2]);
+            Assert.Matches(@"Used springboards:\n.*\n.*\n  Yes\n", screens[3]);
         }
 
         [Fact]

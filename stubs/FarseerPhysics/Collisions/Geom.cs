@@ -37,12 +37,6 @@ namespace FarseerGames.FarseerPhysics.Collisions
             get { return body; }
         }
 
-        /// <summary>The vertices relative to the geom's position.</summary>
-        public Vertices LocalVertices
-        {
-            get { return localVertices; }
-        }
-
         /// <summary>The vertices in world space, as the body is now.</summary>
         public Vertices WorldVertices
         {
@@ -52,16 +46,6 @@ namespace FarseerGames.FarseerPhysics.Collisions
                 foreach (Vector2 v in localVertices) world.Add(body.GetWorldPosition(v + offset));
                 return world;
             }
-        }
-
-        public Vector2 Position
-        {
-            get { return body.GetWorldPosition(offset); }
-        }
-
-        public float Rotation
-        {
-            get { return body.Rotation; }
         }
 
         public float FrictionCoefficient { get; set; }

@@ -59,11 +59,6 @@ namespace FarseerGames.FarseerPhysics.Mathematics
             return new Vector2(a.X * s, a.Y * s);
         }
 
-        public static Vector2 operator *(float s, Vector2 a)
-        {
-            return new Vector2(a.X * s, a.Y * s);
-        }
-
         public static Vector2 operator /(Vector2 a, float s)
         {
             return new Vector2(a.X / s, a.Y / s);

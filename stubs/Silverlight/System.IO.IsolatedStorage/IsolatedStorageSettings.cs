@@ -1,7 +1,6 @@
 // Stand-in for Silverlight's System.IO.IsolatedStorage.IsolatedStorageSettings: a dictionary saved as JSON to
 // $SILVERLIGHT_STORAGE/<application assembly>.settings (default directory ./.isolated-storage/).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text.Json;
@@ -10,7 +9,7 @@ using System.Windows;
 
 namespace System.IO.IsolatedStorage
 {
-    public sealed class IsolatedStorageSettings : IEnumerable<KeyValuePair<string, object>>
+    public sealed class IsolatedStorageSettings
     {
         private static IsolatedStorageSettings applicationSettings;
         private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
@@ -63,21 +62,6 @@ namespace System.IO.IsolatedStorage
             }
         }
 
-        public int Count
-        {
-            get { return items.Count; }
-        }
-
-        public ICollection Keys
-        {
-            get { return items.Keys; }
-        }
-
-        public ICollection Values
-        {
-            get { return items.Values; }
-        }
-
         public object this[string key]
         {
             get { return items[key]; }
@@ -94,26 +78,11 @@ namespace System.IO.IsolatedStorage
             return items.ContainsKey(key);
         }
 
-        public bool Remove(string key)
+        // Silverlight saves the settings when the application shuts down.
+        internal static void SaveOnExit()
         {
-            return items.Remove(key);
-        }
-
-        public void Clear()
-        {
-            items.Clear();
-        }
-
-        public bool TryGetValue<T>(string key, out T value)
-        {
-            object o;
-            if (items.TryGetValue(key, out o) && o is T)
-            {
-                value = (T)o;
-                return true;
-            }
-            value = default(T);
-            return false;
+            if (applicationSettings != null)
+                applicationSettings.Save();
         }
 
         public void Save()
@@ -129,16 +98,6 @@ namespace System.IO.IsolatedStorage
             string dir = Path.GetDirectoryName(Path.GetFullPath(file));
             Directory.CreateDirectory(dir);
             File.WriteAllText(file, root.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
-        }
-
-        public IEnumerator<KeyValuePair<string, object>> GetEnumerator()
-        {
-            return items.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return items.GetEnumerator();
         }
     }
 }

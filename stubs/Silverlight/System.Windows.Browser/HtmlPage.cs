@@ -11,22 +11,12 @@ namespace System.Windows.Browser
         {
             get { return window; }
         }
-
-        public static bool IsEnabled
-        {
-            get { return true; }
-        }
     }
 
     public sealed class HtmlWindow
     {
         internal HtmlWindow()
         {
-        }
-
-        public void Navigate(Uri navigateToUri)
-        {
-            Navigate(navigateToUri, "_self");
         }
 
         public HtmlWindow Navigate(Uri navigateToUri, string target)

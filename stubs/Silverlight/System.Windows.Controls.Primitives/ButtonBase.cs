@@ -7,16 +7,12 @@ namespace System.Windows.Controls.Primitives
 {
     public abstract class ButtonBase : ContentControl
     {
-        public ClickMode ClickMode { get; set; }
-
-        public bool IsPressed { get; private set; }
-
         public event RoutedEventHandler Click;
 
         protected virtual void OnClick()
         {
             if (Click != null)
-                Click(this, new RoutedEventArgs { OriginalSource = this });
+                Click(this, new RoutedEventArgs());
         }
 
         internal override void RaiseMouseButton(MouseButtonEventArgs e, bool down)
@@ -24,7 +20,6 @@ namespace System.Windows.Controls.Primitives
             base.RaiseMouseButton(e, down);
             if (!IsEnabled)
                 return;
-            IsPressed = down;
             e.Handled = true;
             if (!down)
                 OnClick();
@@ -81,9 +76,6 @@ namespace System.Windows.Controls.Primitives
                 }
             }
         }
-
-        public double HorizontalOffset { get; set; }
-        public double VerticalOffset { get; set; }
 
         public event EventHandler Opened;
         public event EventHandler Closed;

@@ -9,24 +9,7 @@ namespace System.Windows.Controls
     public abstract class Control : FrameworkElement
     {
         public Brush Foreground { get; set; } = new SolidColorBrush(Colors.Black);
-        public Brush Background { get; set; }
-        public Brush BorderBrush { get; set; }
-        public Thickness BorderThickness { get; set; }
-        public Thickness Padding { get; set; }
-        public double FontSize { get; set; } = 11;
-        public FontFamily FontFamily { get; set; }
-        public FontWeight FontWeight { get; set; } = FontWeights.Normal;
-        public FontStyle FontStyle { get; set; }
-        public HorizontalAlignment HorizontalContentAlignment { get; set; }
-        public VerticalAlignment VerticalContentAlignment { get; set; }
         public bool IsEnabled { get; set; } = true;
-        public bool IsTabStop { get; set; } = true;
-        public int TabIndex { get; set; }
-
-        public bool Focus()
-        {
-            return true;
-        }
     }
 
     [ContentProperty("Content")]
@@ -96,7 +79,6 @@ namespace System.Windows.Controls
         public Brush BorderBrush { get; set; }
         public Thickness BorderThickness { get; set; }
         public CornerRadius CornerRadius { get; set; }
-        public Thickness Padding { get; set; }
 
         internal override IEnumerable<UIElement> VisualChildren()
         {
@@ -117,14 +99,10 @@ namespace System.Windows.Controls
         }
 
         public double FontSize { get; set; } = 11;
-        public FontFamily FontFamily { get; set; }
         public FontWeight FontWeight { get; set; } = FontWeights.Normal;
-        public FontStyle FontStyle { get; set; }
         public Brush Foreground { get; set; } = new SolidColorBrush(Colors.Black);
         public TextAlignment TextAlignment { get; set; } = TextAlignment.Left;
         public TextWrapping TextWrapping { get; set; } = TextWrapping.NoWrap;
-        public Thickness Padding { get; set; }
-        public double LineHeight { get; set; }
 
         // No text layout headless: a rough size from the text length and font size.
         internal override double LayoutWidth
@@ -140,9 +118,6 @@ namespace System.Windows.Controls
 
     public class Image : FrameworkElement
     {
-        public ImageSource Source { get; set; }
         public Stretch Stretch { get; set; } = Stretch.Uniform;
-
-        public event EventHandler<ExceptionRoutedEventArgs> ImageFailed;
     }
 }

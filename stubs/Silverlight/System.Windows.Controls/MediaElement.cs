@@ -35,10 +35,8 @@ namespace System.Windows.Controls
 
         public bool AutoPlay { get; set; }
         public double Volume { get; set; }
-        public double Balance { get; set; }
         public bool IsMuted { get; set; }
         public TimeSpan BufferingTime { get; set; }
-        public Stretch Stretch { get; set; }
         public Duration NaturalDuration { get; internal set; }
         public MediaElementState CurrentState { get; private set; }
 
@@ -54,7 +52,6 @@ namespace System.Windows.Controls
 
         public event RoutedEventHandler MediaOpened;
         public event RoutedEventHandler MediaEnded;
-        public event EventHandler<ExceptionRoutedEventArgs> MediaFailed;
         public event RoutedEventHandler CurrentStateChanged;
 
         public void Play()
@@ -63,12 +60,6 @@ namespace System.Windows.Controls
                 return;
             startedAt = PluginHost.Now;
             SetState(MediaElementState.Playing);
-        }
-
-        public void Pause()
-        {
-            offset = Position;
-            SetState(MediaElementState.Paused);
         }
 
         public void Stop()
@@ -83,7 +74,7 @@ namespace System.Windows.Controls
                 return;
             CurrentState = state;
             if (CurrentStateChanged != null)
-                CurrentStateChanged(this, new RoutedEventArgs { OriginalSource = this });
+                CurrentStateChanged(this, new RoutedEventArgs());
         }
 
         // Called by the host each frame.
@@ -95,7 +86,7 @@ namespace System.Windows.Controls
                 if (CurrentState == MediaElementState.Opening)
                     SetState(MediaElementState.Stopped);
                 if (MediaOpened != null)
-                    MediaOpened(this, new RoutedEventArgs { OriginalSource = this });
+                    MediaOpened(this, new RoutedEventArgs());
                 if (AutoPlay && IsLive)
                     Play();
             }
@@ -104,7 +95,7 @@ namespace System.Windows.Controls
                 offset = TimeSpan.Zero;
                 SetState(MediaElementState.Stopped);
                 if (MediaEnded != null)
-                    MediaEnded(this, new RoutedEventArgs { OriginalSource = this });
+                    MediaEnded(this, new RoutedEventArgs());
             }
         }
     }

@@ -1,18 +1,9 @@
-// Stand-in for Silverlight's System.Windows.Documents text elements used as TextBlock content (Run, LineBreak).
+// Stand-in for Silverlight's System.Windows.Documents namespace (imported by the games, no member used).
 using System;
 
 namespace System.Windows.Documents
 {
     public abstract class Inline : DependencyObject
-    {
-    }
-
-    public sealed class Run : Inline
-    {
-        public string Text { get; set; }
-    }
-
-    public sealed class LineBreak : Inline
     {
     }
 }

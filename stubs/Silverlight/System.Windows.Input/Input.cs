@@ -29,7 +29,6 @@ namespace System.Windows.Input
     public sealed class KeyEventArgs : RoutedEventArgs
     {
         public Key Key { get; internal set; }
-        public int PlatformKeyCode { get; internal set; }
         public bool Handled { get; set; }
     }
 
@@ -64,12 +63,5 @@ namespace System.Windows.Input
     {
         public static readonly Cursor Arrow = new Cursor("Arrow");
         public static readonly Cursor Hand = new Cursor("Hand");
-        public static readonly Cursor Wait = new Cursor("Wait");
-        public static readonly Cursor IBeam = new Cursor("IBeam");
-        public static readonly Cursor Stylus = new Cursor("Stylus");
-        public static readonly Cursor Eraser = new Cursor("Eraser");
-        public static readonly Cursor SizeNS = new Cursor("SizeNS");
-        public static readonly Cursor SizeWE = new Cursor("SizeWE");
-        public static readonly Cursor None = new Cursor("None");
     }
 }

@@ -53,11 +53,12 @@ namespace System.Windows.Interop
             });
         }
 
-        // The page is closing: raises Application.Exit.
+        // The page is closing: raises Application.Exit, then saves the application settings.
         public static void Exit()
         {
             if (Application != null)
                 Application.RaiseExit();
+            System.IO.IsolatedStorage.IsolatedStorageSettings.SaveOnExit();
         }
 
         // Moves the virtual clock in frames of 1000/60 ms.
@@ -75,9 +76,6 @@ namespace System.Windows.Interop
         {
             nowMs += FrameMilliseconds;
             RaiseLoaded();
-            Queue<Action> pending = Dispatcher.Current.Pending;
-            for (int n = pending.Count; n > 0; n--)
-                pending.Dequeue()();
             CompositionTarget.RaiseRendering();
             foreach (DispatcherTimer timer in Timers.ToArray())
                 if (timer.IsEnabled && Now >= timer.Due)
@@ -127,7 +125,6 @@ namespace System.Windows.Interop
             {
                 foreach (UIElement element in LiveTree(true).Where(e => e.HasMouseMoveHandlers).ToArray())
                 {
-                    args.OriginalSource = element;
                     element.RaiseMouseMove(args);
                     if (args.Handled)
                         break;
@@ -145,7 +142,7 @@ namespace System.Windows.Interop
             UIElement hit = Subtree(target).Skip(1).FirstOrDefault(e => e.IsVisibleInTree && (e.HasMouseButtonHandlers || e is ButtonBase)) ?? target;
             Guard(() =>
             {
-                hit.RaiseMouseEnterLeave(new MouseEventArgs { PagePosition = mouse, OriginalSource = hit }, true);
+                hit.RaiseMouseEnterLeave(new MouseEventArgs { PagePosition = mouse }, true);
                 Bubble(hit, true);
                 Bubble(hit, false);
             });
@@ -154,7 +151,7 @@ namespace System.Windows.Interop
 
         private static void Bubble(UIElement hit, bool down)
         {
-            MouseButtonEventArgs args = new MouseButtonEventArgs { PagePosition = mouse, OriginalSource = hit };
+            MouseButtonEventArgs args = new MouseButtonEventArgs { PagePosition = mouse };
             for (UIElement e = hit; e != null && !args.Handled; e = e.VisualParent)
                 e.RaiseMouseButton(args, down);
         }
@@ -166,7 +163,7 @@ namespace System.Windows.Interop
             {
                 foreach (bool down in new[] { true, false })
                 {
-                    KeyEventArgs args = new KeyEventArgs { Key = key, OriginalSource = RootVisual };
+                    KeyEventArgs args = new KeyEventArgs { Key = key };
                     foreach (UIElement element in LiveTree(true).Where(e => e.HasKeyHandlers).ToArray())
                     {
                         element.RaiseKey(args, down);

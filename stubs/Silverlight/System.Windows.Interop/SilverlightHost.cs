@@ -15,11 +15,6 @@ namespace System.Windows.Interop
         public Content Content { get; private set; }
 
         public IDictionary<string, string> InitParams { get; internal set; }
-
-        public Uri Source
-        {
-            get { return new Uri("http://localhost/ClientBin/app.xap"); }
-        }
     }
 
     public class Content

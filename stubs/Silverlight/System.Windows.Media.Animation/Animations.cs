@@ -51,21 +51,6 @@ namespace System.Windows.Media.Animation
         }
     }
 
-    public sealed class PointAnimation : AnimationTimeline
-    {
-        public Point? From { get; set; }
-        public Point? To { get; set; }
-        public Point? By { get; set; }
-
-        internal override object ValueAt(double progress, object baseValue)
-        {
-            Point b = baseValue is Point ? (Point)baseValue : new Point();
-            Point from = From ?? b;
-            Point to = To ?? (By.HasValue ? new Point(from.X + By.Value.X, from.Y + By.Value.Y) : b);
-            return new Point(from.X + (to.X - from.X) * progress, from.Y + (to.Y - from.Y) * progress);
-        }
-    }
-
     #region key frames
 
     public abstract class DoubleKeyFrame : DependencyObject
@@ -76,15 +61,6 @@ namespace System.Windows.Media.Animation
 
     public sealed class LinearDoubleKeyFrame : DoubleKeyFrame
     {
-    }
-
-    public sealed class DiscreteDoubleKeyFrame : DoubleKeyFrame
-    {
-    }
-
-    public sealed class SplineDoubleKeyFrame : DoubleKeyFrame
-    {
-        public KeySpline KeySpline { get; set; }
     }
 
     public sealed class DoubleKeyFrameCollection : Collection<DoubleKeyFrame>
@@ -115,7 +91,7 @@ namespace System.Windows.Media.Animation
                 double kt = k.KeyTime.TimeSpan.TotalMilliseconds;
                 if (t < kt)
                 {
-                    if (k is DiscreteDoubleKeyFrame || kt <= prevTime)
+                    if (kt <= prevTime)
                         return prevValue;
                     return prevValue + (k.Value - prevValue) * (t - prevTime) / (kt - prevTime);
                 }
@@ -123,49 +99,6 @@ namespace System.Windows.Media.Animation
                 prevValue = k.Value;
             }
             return prevValue;
-        }
-    }
-
-    public abstract class ObjectKeyFrame : DependencyObject
-    {
-        public KeyTime KeyTime { get; set; }
-        public object Value { get; set; }
-    }
-
-    public sealed class DiscreteObjectKeyFrame : ObjectKeyFrame
-    {
-    }
-
-    public sealed class ObjectKeyFrameCollection : Collection<ObjectKeyFrame>
-    {
-    }
-
-    [ContentProperty("KeyFrames")]
-    public sealed class ObjectAnimationUsingKeyFrames : AnimationTimeline
-    {
-        public ObjectAnimationUsingKeyFrames()
-        {
-            KeyFrames = new ObjectKeyFrameCollection();
-        }
-
-        public ObjectKeyFrameCollection KeyFrames { get; set; }
-
-        internal override TimeSpan NaturalDuration
-        {
-            get { return KeyFrames.Count == 0 ? TimeSpan.Zero : KeyFrames.Max(k => k.KeyTime.TimeSpan); }
-        }
-
-        internal override object ValueAt(double progress, object baseValue)
-        {
-            double t = progress * SimpleDuration.TotalMilliseconds;
-            object value = baseValue;
-            foreach (ObjectKeyFrame k in KeyFrames.OrderBy(k => k.KeyTime.TimeSpan))
-            {
-                if (t < k.KeyTime.TimeSpan.TotalMilliseconds)
-                    break;
-                value = k.Value;
-            }
-            return value;
         }
     }
 

@@ -15,12 +15,9 @@ namespace System.Windows.Media.Animation
     {
         public static readonly DependencyProperty TargetNameProperty = DependencyProperty.RegisterAttached("TargetName", typeof(string), typeof(Storyboard), null);
         public static readonly DependencyProperty TargetPropertyProperty = DependencyProperty.RegisterAttached("TargetProperty", typeof(PropertyPath), typeof(Storyboard), null);
-        private static readonly DependencyProperty TargetProperty = DependencyProperty.RegisterAttached("Target", typeof(DependencyObject), typeof(Storyboard), null);
 
         private readonly List<Binding> bindings = new List<Binding>();
         private TimeSpan startedAt;
-        private TimeSpan pausedAt;
-        private bool paused;
 
         internal FrameworkElement Owner;
         internal bool Running;
@@ -33,11 +30,6 @@ namespace System.Windows.Media.Animation
         public TimelineCollection Children { get; private set; }
 
         #region attached target properties
-
-        public static void SetTarget(Timeline element, DependencyObject value)
-        {
-            element.SetValue(TargetProperty, value);
-        }
 
         public static void SetTargetName(Timeline element, string name)
         {
@@ -89,10 +81,8 @@ namespace System.Windows.Media.Animation
                 AnimationTimeline animation = child as AnimationTimeline;
                 if (animation == null)
                     continue;
-                DependencyObject target = (DependencyObject)animation.GetValue(TargetProperty) ?? (DependencyObject)GetValue(TargetProperty);
                 string name = GetTargetName(animation) ?? GetTargetName(this);
-                if (target == null && name != null)
-                    target = ResolveName(name);
+                DependencyObject target = name == null ? null : ResolveName(name);
                 PropertyPath path = GetTargetProperty(animation) ?? GetTargetProperty(this);
                 if (target == null || path == null)
                     continue;
@@ -101,7 +91,6 @@ namespace System.Windows.Media.Animation
                     bindings.Add(binding);
             }
             startedAt = PluginHost.Now;
-            paused = false;
             Running = true;
             if (!PluginHost.Storyboards.Contains(this))
                 PluginHost.Storyboards.Add(this);
@@ -112,46 +101,6 @@ namespace System.Windows.Media.Animation
             Running = false;
             PluginHost.Storyboards.Remove(this);
             Restore();
-        }
-
-        public void Pause()
-        {
-            if (Running && !paused)
-            {
-                paused = true;
-                pausedAt = PluginHost.Now;
-            }
-        }
-
-        public void Resume()
-        {
-            if (paused)
-            {
-                paused = false;
-                startedAt += PluginHost.Now - pausedAt;
-            }
-        }
-
-        public void Seek(TimeSpan offset)
-        {
-            startedAt = (paused ? pausedAt : PluginHost.Now) - offset;
-        }
-
-        public void SkipToFill()
-        {
-            TimeSpan? end = ActiveEnd;
-            if (end != null)
-                Seek(end.Value);
-        }
-
-        public ClockState GetCurrentState()
-        {
-            return Running ? ClockState.Active : bindings.Count > 0 ? ClockState.Filling : ClockState.Stopped;
-        }
-
-        public TimeSpan GetCurrentTime()
-        {
-            return Running ? (paused ? pausedAt : PluginHost.Now) - startedAt : TimeSpan.Zero;
         }
 
         private DependencyObject ResolveName(string name)
@@ -174,13 +123,13 @@ namespace System.Windows.Media.Animation
         // Called by the host each frame: applies the values and completes the storyboard when its time has passed.
         internal void Tick()
         {
-            if (!Running || paused)
+            if (!Running)
                 return;
             TimeSpan t = PluginHost.Now - startedAt;
             double? p = Progress(t);
             if (p != null)
             {
-                TimeSpan childTime = TimeSpan.FromTicks((long)(p.Value * SimpleDuration.Ticks));
+                TimeSpan childTime = !Duration.HasTimeSpan && NaturalIsForever ? t : TimeSpan.FromTicks((long)(p.Value * SimpleDuration.Ticks));
                 foreach (Binding binding in bindings)
                 {
                     double? cp = binding.Animation.Progress(childTime);
@@ -274,9 +223,7 @@ namespace System.Windows.Media.Animation
             public void Set(object value)
             {
                 Type type = Property != null ? Property.PropertyType : DependencyProperty.PropertyType;
-                if (value is string && type != typeof(string) && type != typeof(object))
-                    value = XamlLoader.ConvertValue((string)value, type);
-                else if (value != null && !type.IsInstanceOfType(value) && value is IConvertible && type.IsPrimitive)
+                if (value != null && !type.IsInstanceOfType(value) && value is IConvertible && type.IsPrimitive)
                     value = Convert.ChangeType(value, type);
                 if (Property != null)
                     Property.SetValue(Owner, value);

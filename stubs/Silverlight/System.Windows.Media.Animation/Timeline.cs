@@ -10,13 +10,6 @@ namespace System.Windows.Media.Animation
         Stop = 1
     }
 
-    public enum ClockState
-    {
-        Active = 0,
-        Filling = 1,
-        Stopped = 2
-    }
-
     public struct RepeatBehavior
     {
         private readonly double count;
@@ -47,11 +40,6 @@ namespace System.Windows.Media.Animation
         public static RepeatBehavior Forever
         {
             get { return new RepeatBehavior(2); }
-        }
-
-        public bool HasCount
-        {
-            get { return kind == 0; }
         }
 
         public bool HasDuration
@@ -88,17 +76,6 @@ namespace System.Windows.Media.Animation
         {
             return new KeyTime { timeSpan = timeSpan };
         }
-
-        public static implicit operator KeyTime(TimeSpan timeSpan)
-        {
-            return FromTimeSpan(timeSpan);
-        }
-    }
-
-    public sealed class KeySpline : DependencyObject
-    {
-        public Point ControlPoint1 { get; set; }
-        public Point ControlPoint2 { get; set; } = new Point(1, 1);
     }
 
     public abstract class Timeline : DependencyObject

@@ -10,26 +10,6 @@ namespace System.Windows.Media
 {
     public abstract class Geometry : DependencyObject
     {
-        public Transform Transform { get; set; }
-
-        public Rect Bounds
-        {
-            get
-            {
-                double minX = double.PositiveInfinity, minY = double.PositiveInfinity, maxX = double.NegativeInfinity, maxY = double.NegativeInfinity;
-                foreach (Point p in Points())
-                {
-                    minX = Math.Min(minX, p.X);
-                    minY = Math.Min(minY, p.Y);
-                    maxX = Math.Max(maxX, p.X);
-                    maxY = Math.Max(maxY, p.Y);
-                }
-                return double.IsInfinity(minX) ? new Rect() : new Rect(minX, minY, maxX - minX, maxY - minY);
-            }
-        }
-
-        internal abstract IEnumerable<Point> Points();
-
         #region path mini-language
 
         private static readonly Regex Token = new Regex(@"[-+]?(?:\d+\.?\d*|\.\d+)(?:[eE][-+]?\d+)?|[A-Za-z]");
@@ -65,7 +45,7 @@ namespace System.Windows.Media
                 switch (char.ToUpperInvariant(cmd))
                 {
                     case 'F':
-                        geometry.FillRule = num() == 1 ? FillRule.Nonzero : FillRule.EvenOdd;
+                        num();
                         break;
                     case 'M':
                         current = start = pt();
@@ -121,8 +101,6 @@ namespace System.Windows.Media
                         break;
                     }
                     case 'Z':
-                        if (figure != null)
-                            figure.IsClosed = true;
                         current = start;
                         figure = null;
                         break;
@@ -194,18 +172,6 @@ namespace System.Windows.Media
         }
 
         public PathFigureCollection Figures { get; set; }
-        public FillRule FillRule { get; set; }
-
-        internal override IEnumerable<Point> Points()
-        {
-            foreach (PathFigure figure in Figures)
-            {
-                yield return figure.StartPoint;
-                foreach (PathSegment segment in figure.Segments)
-                    foreach (Point p in segment.EndPoints())
-                        yield return p;
-            }
-        }
     }
 
     [ContentProperty("Segments")]
@@ -214,13 +180,10 @@ namespace System.Windows.Media
         public PathFigure()
         {
             Segments = new PathSegmentCollection();
-            IsFilled = true;
         }
 
         public Point StartPoint { get; set; }
         public PathSegmentCollection Segments { get; set; }
-        public bool IsClosed { get; set; }
-        public bool IsFilled { get; set; }
     }
 
     public sealed class PathFigureCollection : Collection<PathFigure>
@@ -233,90 +196,15 @@ namespace System.Windows.Media
 
     public abstract class PathSegment : DependencyObject
     {
-        internal abstract IEnumerable<Point> EndPoints();
     }
 
     public sealed class LineSegment : PathSegment
     {
         public Point Point { get; set; }
-
-        internal override IEnumerable<Point> EndPoints()
-        {
-            yield return Point;
-        }
     }
 
     public sealed class PolyLineSegment : PathSegment
     {
         public PointCollection Points { get; set; } = new PointCollection();
-
-        internal override IEnumerable<Point> EndPoints()
-        {
-            return Points;
-        }
-    }
-
-    public sealed class BezierSegment : PathSegment
-    {
-        public Point Point1 { get; set; }
-        public Point Point2 { get; set; }
-        public Point Point3 { get; set; }
-
-        internal override IEnumerable<Point> EndPoints()
-        {
-            yield return Point3;
-        }
-    }
-
-    public sealed class ArcSegment : PathSegment
-    {
-        public Point Point { get; set; }
-        public Size Size { get; set; }
-        public double RotationAngle { get; set; }
-        public bool IsLargeArc { get; set; }
-        public SweepDirection SweepDirection { get; set; }
-
-        internal override IEnumerable<Point> EndPoints()
-        {
-            yield return Point;
-        }
-    }
-
-    public sealed class RectangleGeometry : Geometry
-    {
-        public Rect Rect { get; set; }
-        public double RadiusX { get; set; }
-        public double RadiusY { get; set; }
-
-        internal override IEnumerable<Point> Points()
-        {
-            yield return new Point(Rect.X, Rect.Y);
-            yield return new Point(Rect.Right, Rect.Bottom);
-        }
-    }
-
-    public sealed class EllipseGeometry : Geometry
-    {
-        public Point Center { get; set; }
-        public double RadiusX { get; set; }
-        public double RadiusY { get; set; }
-
-        internal override IEnumerable<Point> Points()
-        {
-            yield return new Point(Center.X - RadiusX, Center.Y - RadiusY);
-            yield return new Point(Center.X + RadiusX, Center.Y + RadiusY);
-        }
-    }
-
-    public sealed class LineGeometry : Geometry
-    {
-        public Point StartPoint { get; set; }
-        public Point EndPoint { get; set; }
-
-        internal override IEnumerable<Point> Points()
-        {
-            yield return StartPoint;
-            yield return EndPoint;
-        }
     }
 }

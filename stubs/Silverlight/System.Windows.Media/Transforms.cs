@@ -1,4 +1,4 @@
-// Stand-in for Silverlight's System.Windows.Media Matrix and transforms (GeneralTransform, Transform, TransformGroup, ...).
+// Stand-in for Silverlight's System.Windows.Media Matrix and transforms (Transform, TransformGroup, ...).
 using System;
 using System.Collections.ObjectModel;
 using System.Windows.Markup;
@@ -27,11 +27,6 @@ namespace System.Windows.Media
         public static Matrix Identity
         {
             get { return new Matrix(1, 0, 0, 1, 0, 0); }
-        }
-
-        public bool IsIdentity
-        {
-            get { return this == Identity; }
         }
 
         public Point Transform(Point point)
@@ -78,34 +73,9 @@ namespace System.Windows.Media
         }
     }
 
-    public abstract class GeneralTransform : DependencyObject
-    {
-        public abstract GeneralTransform Inverse { get; }
-
-        public Point Transform(Point point)
-        {
-            Point result;
-            TryTransform(point, out result);
-            return result;
-        }
-
-        public abstract bool TryTransform(Point inPoint, out Point outPoint);
-    }
-
-    public abstract class Transform : GeneralTransform
+    public abstract class Transform : DependencyObject
     {
         internal abstract Matrix Value { get; }
-
-        public override GeneralTransform Inverse
-        {
-            get { return new MatrixTransform(Value.Invert()); }
-        }
-
-        public override bool TryTransform(Point inPoint, out Point outPoint)
-        {
-            outPoint = Value.Transform(inPoint);
-            return true;
-        }
     }
 
     public sealed class MatrixTransform : Transform
@@ -169,23 +139,6 @@ namespace System.Windows.Media
             {
                 double r = Angle * Math.PI / 180, c = Math.Cos(r), s = Math.Sin(r);
                 return new Matrix(c, s, -s, c, CenterX - c * CenterX + s * CenterY, CenterY - s * CenterX - c * CenterY);
-            }
-        }
-    }
-
-    public sealed class SkewTransform : Transform
-    {
-        public double AngleX { get; set; }
-        public double AngleY { get; set; }
-        public double CenterX { get; set; }
-        public double CenterY { get; set; }
-
-        internal override Matrix Value
-        {
-            get
-            {
-                double tx = Math.Tan(AngleX * Math.PI / 180), ty = Math.Tan(AngleY * Math.PI / 180);
-                return new Matrix(1, ty, tx, 1, -tx * CenterY, -ty * CenterX);
             }
         }
     }

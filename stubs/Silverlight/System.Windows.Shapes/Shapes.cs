@@ -1,4 +1,4 @@
-// Stand-in for Silverlight's System.Windows.Shapes (Shape, Ellipse, Rectangle, Line, Polygon, Polyline, Path): values only.
+// Stand-in for Silverlight's System.Windows.Shapes (Shape, Ellipse, Rectangle, Line, Polygon, Path): values only.
 using System;
 using System.Windows.Media;
 
@@ -9,11 +9,6 @@ namespace System.Windows.Shapes
         public Brush Fill { get; set; }
         public Brush Stroke { get; set; }
         public double StrokeThickness { get; set; } = 1;
-        public Stretch Stretch { get; set; }
-        public DoubleCollection StrokeDashArray { get; set; }
-        public PenLineJoin StrokeLineJoin { get; set; }
-        public PenLineCap StrokeStartLineCap { get; set; }
-        public PenLineCap StrokeEndLineCap { get; set; }
     }
 
     public sealed class Ellipse : Shape
@@ -22,8 +17,6 @@ namespace System.Windows.Shapes
 
     public sealed class Rectangle : Shape
     {
-        public double RadiusX { get; set; }
-        public double RadiusY { get; set; }
     }
 
     public sealed class Line : Shape
@@ -37,13 +30,6 @@ namespace System.Windows.Shapes
     public sealed class Polygon : Shape
     {
         public PointCollection Points { get; set; } = new PointCollection();
-        public FillRule FillRule { get; set; }
-    }
-
-    public sealed class Polyline : Shape
-    {
-        public PointCollection Points { get; set; } = new PointCollection();
-        public FillRule FillRule { get; set; }
     }
 
     public sealed class Path : Shape

@@ -1,45 +1,9 @@
-// Stand-in for Silverlight's System.Windows.Threading Dispatcher and DispatcherTimer (driven by the virtual clock).
+// Stand-in for Silverlight's System.Windows.Threading.DispatcherTimer (driven by the virtual clock).
 using System;
-using System.Collections.Generic;
 using System.Windows.Interop;
 
 namespace System.Windows.Threading
 {
-    public sealed class Dispatcher
-    {
-        internal static readonly Dispatcher Current = new Dispatcher();
-        internal readonly Queue<Action> Pending = new Queue<Action>();
-
-        private Dispatcher()
-        {
-        }
-
-        public bool CheckAccess()
-        {
-            return true;
-        }
-
-        // Runs on the next frame of the virtual clock.
-        public DispatcherOperation BeginInvoke(Action a)
-        {
-            Pending.Enqueue(a);
-            return new DispatcherOperation();
-        }
-
-        public DispatcherOperation BeginInvoke(Delegate d, params object[] args)
-        {
-            Pending.Enqueue(() => d.DynamicInvoke(args));
-            return new DispatcherOperation();
-        }
-    }
-
-    public sealed class DispatcherOperation
-    {
-        internal DispatcherOperation()
-        {
-        }
-    }
-
     public class DispatcherTimer
     {
         internal TimeSpan Due;

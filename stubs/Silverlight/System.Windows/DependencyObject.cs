@@ -1,7 +1,6 @@
 // Stand-in for Silverlight's System.Windows.DependencyObject / DependencyProperty (headless property store).
 using System;
 using System.Collections.Generic;
-using System.Windows.Threading;
 
 namespace System.Windows
 {
@@ -19,44 +18,24 @@ namespace System.Windows
             PropertyChangedCallback = propertyChangedCallback;
         }
 
-        public PropertyMetadata(object defaultValue, PropertyChangedCallback propertyChangedCallback)
-        {
-            DefaultValue = defaultValue;
-            PropertyChangedCallback = propertyChangedCallback;
-        }
-
         public object DefaultValue { get; private set; }
         public PropertyChangedCallback PropertyChangedCallback { get; private set; }
     }
 
     public class DependencyPropertyChangedEventArgs : EventArgs
     {
-        internal DependencyPropertyChangedEventArgs(DependencyProperty property, object oldValue, object newValue)
-        {
-            Property = property;
-            OldValue = oldValue;
-            NewValue = newValue;
-        }
-
-        public DependencyProperty Property { get; private set; }
-        public object OldValue { get; private set; }
-        public object NewValue { get; private set; }
     }
 
     public class DependencyProperty
     {
-        public static readonly object UnsetValue = new object();
-
         internal string Name;
         internal Type PropertyType;
-        internal Type OwnerType;
         internal PropertyMetadata Metadata;
 
         private DependencyProperty(string name, Type propertyType, Type ownerType, PropertyMetadata metadata)
         {
             Name = name;
             PropertyType = propertyType;
-            OwnerType = ownerType;
             Metadata = metadata ?? new PropertyMetadata(null);
         }
 
@@ -100,16 +79,6 @@ namespace System.Windows
         internal NameScope CreatedInScope;
         internal NameScope OwnScope;
 
-        public Dispatcher Dispatcher
-        {
-            get { return Dispatcher.Current; }
-        }
-
-        public bool CheckAccess()
-        {
-            return true;
-        }
-
         public object GetValue(DependencyProperty dp)
         {
             object value;
@@ -126,26 +95,13 @@ namespace System.Windows
             OnValueChanged(dp, old, value);
         }
 
-        public void ClearValue(DependencyProperty dp)
-        {
-            object old = GetValue(dp);
-            values.Remove(dp);
-            OnValueChanged(dp, old, GetValue(dp));
-        }
-
-        public object ReadLocalValue(DependencyProperty dp)
-        {
-            object value;
-            return values.TryGetValue(dp, out value) ? value : DependencyProperty.UnsetValue;
-        }
-
         private void OnValueChanged(DependencyProperty dp, object old, object value)
         {
             if (Equals(old, value))
                 return;
             OnPropertyChanged(dp, old, value);
             if (dp.Metadata.PropertyChangedCallback != null)
-                dp.Metadata.PropertyChangedCallback(this, new DependencyPropertyChangedEventArgs(dp, old, value));
+                dp.Metadata.PropertyChangedCallback(this, new DependencyPropertyChangedEventArgs());
         }
 
         internal virtual void OnPropertyChanged(DependencyProperty dp, object oldValue, object newValue)

@@ -1,6 +1,5 @@
 // Stand-in for Silverlight's System.Windows.FrameworkElement (headless: sizes are stored, not laid out).
 using System;
-using System.Collections.Generic;
 using System.Windows.Input;
 
 namespace System.Windows
@@ -31,16 +30,6 @@ namespace System.Windows
             set { SetValue(NameProperty, value); }
         }
 
-        public double ActualWidth
-        {
-            get { return LayoutWidth; }
-        }
-
-        public double ActualHeight
-        {
-            get { return LayoutHeight; }
-        }
-
         internal override double LayoutWidth
         {
             get { return double.IsNaN(Width) ? 0 : Width; }
@@ -51,15 +40,9 @@ namespace System.Windows
             get { return double.IsNaN(Height) ? 0 : Height; }
         }
 
-        public double MinWidth { get; set; }
-        public double MinHeight { get; set; }
-        public double MaxWidth { get; set; } = double.PositiveInfinity;
-        public double MaxHeight { get; set; } = double.PositiveInfinity;
         public Thickness Margin { get; set; }
         public HorizontalAlignment HorizontalAlignment { get; set; } = HorizontalAlignment.Stretch;
         public VerticalAlignment VerticalAlignment { get; set; } = VerticalAlignment.Stretch;
-        public object Tag { get; set; }
-        public object DataContext { get; set; }
         public Cursor Cursor { get; set; }
 
         public DependencyObject Parent
@@ -84,12 +67,11 @@ namespace System.Windows
         }
 
         public event RoutedEventHandler Loaded;
-        public event SizeChangedEventHandler SizeChanged;
 
         internal void RaiseLoaded()
         {
             if (Loaded != null)
-                Loaded(this, new RoutedEventArgs { OriginalSource = this });
+                Loaded(this, new RoutedEventArgs());
         }
 
         public object FindName(string name)
@@ -126,13 +108,5 @@ namespace System.Windows
             }
             return null;
         }
-    }
-
-    public delegate void SizeChangedEventHandler(object sender, SizeChangedEventArgs e);
-
-    public class SizeChangedEventArgs : RoutedEventArgs
-    {
-        public Size NewSize { get; internal set; }
-        public Size PreviousSize { get; internal set; }
     }
 }

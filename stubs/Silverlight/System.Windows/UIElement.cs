@@ -50,9 +50,6 @@ namespace System.Windows
         }
 
         public CacheMode CacheMode { get; set; }
-        public Geometry Clip { get; set; }
-        public Brush OpacityMask { get; set; }
-        public System.Windows.Media.Effects.Effect Effect { get; set; }
 
         public event MouseEventHandler MouseMove;
         public event MouseEventHandler MouseEnter;
@@ -61,27 +58,6 @@ namespace System.Windows
         public event MouseButtonEventHandler MouseLeftButtonUp;
         public event KeyEventHandler KeyDown;
         public event KeyEventHandler KeyUp;
-
-        public bool CaptureMouse()
-        {
-            return true;
-        }
-
-        public void ReleaseMouseCapture()
-        {
-        }
-
-        public void UpdateLayout()
-        {
-        }
-
-        public void InvalidateArrange()
-        {
-        }
-
-        public void InvalidateMeasure()
-        {
-        }
 
         public Transform TransformToVisual(UIElement visual)
         {

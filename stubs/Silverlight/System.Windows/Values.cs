@@ -1,4 +1,4 @@
-// Stand-in for Silverlight's System.Windows value types and enums (Point, Size, Rect, Thickness, Duration, ...).
+// Stand-in for Silverlight's System.Windows value types and enums (Point, Thickness, Duration, ...).
 using System;
 using System.Globalization;
 
@@ -84,63 +84,6 @@ namespace System.Windows
         }
     }
 
-    public struct Size
-    {
-        public Size(double width, double height) : this()
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public double Width { get; set; }
-        public double Height { get; set; }
-    }
-
-    public struct Rect
-    {
-        public Rect(double x, double y, double width, double height) : this()
-        {
-            X = x;
-            Y = y;
-            Width = width;
-            Height = height;
-        }
-
-        public Rect(Point point, Size size) : this(point.X, point.Y, size.Width, size.Height)
-        {
-        }
-
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Width { get; set; }
-        public double Height { get; set; }
-
-        public double Left
-        {
-            get { return X; }
-        }
-
-        public double Top
-        {
-            get { return Y; }
-        }
-
-        public double Right
-        {
-            get { return X + Width; }
-        }
-
-        public double Bottom
-        {
-            get { return Y + Height; }
-        }
-
-        public bool Contains(Point point)
-        {
-            return point.X >= X && point.X <= X + Width && point.Y >= Y && point.Y <= Y + Height;
-        }
-    }
-
     public struct Thickness
     {
         public Thickness(double uniformLength) : this(uniformLength, uniformLength, uniformLength, uniformLength)
@@ -200,16 +143,6 @@ namespace System.Windows
 
         public double Value { get; private set; }
         public GridUnitType GridUnitType { get; private set; }
-
-        public bool IsAuto
-        {
-            get { return GridUnitType == GridUnitType.Auto; }
-        }
-
-        public bool IsStar
-        {
-            get { return GridUnitType == GridUnitType.Star; }
-        }
     }
 
     public struct Duration
@@ -259,11 +192,6 @@ namespace System.Windows
             get { return forever; }
         }
 
-        public static implicit operator Duration(TimeSpan timeSpan)
-        {
-            return new Duration(timeSpan);
-        }
-
         public override string ToString()
         {
             return forever ? "Forever" : timeSpan.HasValue ? timeSpan.Value.ToString() : "Automatic";
@@ -275,12 +203,6 @@ namespace System.Windows
         public PropertyPath(string path, params object[] pathParameters)
         {
             Path = path;
-        }
-
-        public PropertyPath(object parameter)
-        {
-            DependencyProperty dp = parameter as DependencyProperty;
-            Path = dp != null ? "(" + dp.OwnerType.Name + "." + dp.Name + ")" : Convert.ToString(parameter, CultureInfo.InvariantCulture);
         }
 
         public string Path { get; private set; }
@@ -299,38 +221,10 @@ namespace System.Windows
         {
             return Weight;
         }
-
-        public static bool operator ==(FontWeight a, FontWeight b)
-        {
-            return a.Weight == b.Weight;
-        }
-
-        public static bool operator !=(FontWeight a, FontWeight b)
-        {
-            return a.Weight != b.Weight;
-        }
     }
 
     public static class FontWeights
     {
-        public static FontWeight Thin { get { return new FontWeight { Weight = 100 }; } }
-        public static FontWeight Light { get { return new FontWeight { Weight = 300 }; } }
         public static FontWeight Normal { get { return new FontWeight { Weight = 400 }; } }
-        public static FontWeight Medium { get { return new FontWeight { Weight = 500 }; } }
-        public static FontWeight SemiBold { get { return new FontWeight { Weight = 600 }; } }
-        public static FontWeight Bold { get { return new FontWeight { Weight = 700 }; } }
-        public static FontWeight ExtraBold { get { return new FontWeight { Weight = 800 }; } }
-        public static FontWeight Black { get { return new FontWeight { Weight = 900 }; } }
-    }
-
-    public struct FontStyle
-    {
-        internal int Style;
-    }
-
-    public static class FontStyles
-    {
-        public static FontStyle Normal { get { return new FontStyle { Style = 0 }; } }
-        public static FontStyle Italic { get { return new FontStyle { Style = 2 }; } }
     }
 }

@@ -9,12 +9,10 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 
 namespace System.Windows
@@ -25,7 +23,7 @@ namespace System.Windows
         private static readonly string[] DefaultNamespaces =
         {
             "System.Windows", "System.Windows.Controls", "System.Windows.Controls.Primitives", "System.Windows.Shapes", "System.Windows.Media",
-            "System.Windows.Media.Animation", "System.Windows.Media.Imaging", "System.Windows.Media.Effects", "System.Windows.Documents"
+            "System.Windows.Media.Animation", "System.Windows.Media.Effects", "System.Windows.Documents"
         };
         private static Dictionary<string, Type> defaultTypes;
 
@@ -151,13 +149,6 @@ namespace System.Windows
             {
                 string key = element == null ? null : (string)element.Attribute(XName.Get("Key", XamlNs)) ?? (string)element.Attribute(XName.Get("Name", XamlNs)) ?? (string)element.Attribute("Name");
                 resources.Add(key ?? value.GetType().Name, value);
-                return;
-            }
-            TextBlock textBlock = obj as TextBlock;
-            if (textBlock != null && property.Name == "Text")
-            {
-                Run run = value as Run;
-                textBlock.Text += run != null ? run.Text : value is LineBreak ? "\n" : value as string;
                 return;
             }
             if (value is string && property.PropertyType != typeof(string) && property.PropertyType != typeof(object) && !(current is IList))
@@ -378,35 +369,21 @@ namespace System.Windows
                 return s;
             if (type == typeof(double))
                 return s == "Auto" ? double.NaN : double.Parse(s, inv);
-            if (type == typeof(float))
-                return float.Parse(s, inv);
             if (type == typeof(int))
                 return int.Parse(s, inv);
             if (type == typeof(bool))
                 return bool.Parse(s);
-            if (type == typeof(byte))
-                return byte.Parse(s, inv);
             if (type.IsEnum)
                 return Enum.Parse(type, s, true);
-            if (type == typeof(Color))
-                return Color.Parse(s);
             if (type == typeof(Brush) || type == typeof(SolidColorBrush))
                 return new SolidColorBrush(Color.Parse(s));
             double[] n = null;
-            if (type == typeof(Thickness) || type == typeof(Point) || type == typeof(Size) || type == typeof(Rect) || type == typeof(CornerRadius))
+            if (type == typeof(Thickness) || type == typeof(CornerRadius))
                 n = s.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => double.Parse(x, inv)).ToArray();
             if (type == typeof(Thickness))
                 return n.Length == 1 ? new Thickness(n[0]) : n.Length == 2 ? new Thickness(n[0], n[1], n[0], n[1]) : new Thickness(n[0], n[1], n[2], n[3]);
             if (type == typeof(CornerRadius))
                 return n.Length == 1 ? new CornerRadius(n[0]) : new CornerRadius(n[0], n[1], n[2], n[3]);
-            if (type == typeof(Point))
-                return new Point(n[0], n[1]);
-            if (type == typeof(Size))
-                return new Size(n[0], n[1]);
-            if (type == typeof(Rect))
-                return new Rect(n[0], n[1], n[2], n[3]);
-            if (type == typeof(TimeSpan))
-                return TimeSpan.Parse(s, inv);
             if (type == typeof(Duration))
                 return s == "Automatic" ? Duration.Automatic : s == "Forever" ? Duration.Forever : new Duration(TimeSpan.Parse(s, inv));
             if (type == typeof(KeyTime))
@@ -429,8 +406,6 @@ namespace System.Windows
             }
             if (type == typeof(PropertyPath))
                 return new PropertyPath(s);
-            if (type == typeof(Uri))
-                return new Uri(s, UriKind.RelativeOrAbsolute);
             if (type == typeof(Geometry) || type == typeof(PathGeometry))
                 return Geometry.Parse(s);
             if (type == typeof(PointCollection))
@@ -441,26 +416,8 @@ namespace System.Windows
                     points.Add(new Point(v[i], v[i + 1]));
                 return points;
             }
-            if (type == typeof(DoubleCollection))
-            {
-                DoubleCollection values = new DoubleCollection();
-                foreach (string x in s.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
-                    values.Add(double.Parse(x, inv));
-                return values;
-            }
-            if (type == typeof(ImageSource))
-                return new BitmapImage(new Uri(s, UriKind.RelativeOrAbsolute));
-            if (type == typeof(FontFamily))
-                return new FontFamily(s);
             if (type == typeof(Cursor))
                 return ByName(typeof(Cursors), s);
-            if (type == typeof(FontWeight))
-                return ByName(typeof(FontWeights), s);
-            if (type == typeof(FontStyle))
-                return ByName(typeof(FontStyles), s);
-            ConstructorInfo ctor = type.GetConstructor(new[] { typeof(string) });
-            if (ctor != null)
-                return ctor.Invoke(new object[] { s });
             throw new FormatException("cannot convert '" + s + "' to " + type.Name);
         }
 

@@ -230,6 +230,7 @@ namespace FarseerGames.DiverGame2
         private void SelectADive_Click(object sender, RoutedEventArgs e)
         {
             GameState.Save();
+            LevelManager.Instance.Initialize(GameState.Instance.LevelSets[1]);
             FarseerGames.DiverGame2.Levels.LevelSelector levelSelector = new LevelSelector();
             levelSelector.CurrentLevelSetIndex = 1;
             Game.Instance.Activate(new Screen(levelSelector), new Screen(new LoadingScreen()), this.FadeTransition);
