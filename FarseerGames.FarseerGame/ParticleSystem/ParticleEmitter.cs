@@ -33,35 +33,25 @@ namespace FarseerGames.FarseerGame.ParticleSystem
 
         #region Properties
 
-        private Vector2 position;
-        public Vector2 Position { get { return position; } set { position = value; } }
+        public Vector2 Position { get; set; }
 
-        private Vector2 positionVariance;
-        public Vector2 PositionVariance { get { return positionVariance; } set { positionVariance = value; } }
+        public Vector2 PositionVariance { get; set; }
 
-        private Vector2 direction;
-        public Vector2 Direction { get { return direction; } set { direction = value; } }
+        public Vector2 Direction { get; set; }
 
-        private float directionVariance;
-        public float DirectionVariance { get { return directionVariance; } set { directionVariance = value; } }
+        public float DirectionVariance { get; set; }
 
-        private float power;
-        public float Power { get { return power; } set { power = value; } }
+        public float Power { get; set; }
 
-        private float powerVariance;
-        public float PowerVariance { get { return powerVariance; } set { powerVariance = value; } }
+        public float PowerVariance { get; set; }
 
-        private float rate;
-        public float Rate { get { return rate; } set { rate = value; } }
+        public float Rate { get; set; }
 
-        private float lifeTime;
-        public float LifeTime { get { return lifeTime; } set { lifeTime = value; } }
+        public float LifeTime { get; set; }
 
-        private float lifeTimeVariance;
-        public float LifeTimeVariance { get { return lifeTimeVariance; } set { lifeTimeVariance = value; } }
+        public float LifeTimeVariance { get; set; }
 
-        private float duration;
-        public float Duration { get { return duration; } set { duration = value; } }
+        public float Duration { get; set; }
 
         #endregion
 
@@ -78,7 +68,7 @@ namespace FarseerGames.FarseerGame.ParticleSystem
         /// </summary>
         public void Start()
         {
-            emitTime = duration;
+            emitTime = Duration;
             toEmit = 0;
         }
 
@@ -99,7 +89,7 @@ namespace FarseerGames.FarseerGame.ParticleSystem
 
             if (emitTime > 0)
             {
-                toEmit += rate * Math.Min(seconds, emitTime);
+                toEmit += Rate * Math.Min(seconds, emitTime);
                 emitTime -= seconds;
                 for (; toEmit >= 1; toEmit--)
                 {
@@ -132,17 +122,17 @@ namespace FarseerGames.FarseerGame.ParticleSystem
 
             Body body = particlePool.Bodies[index];
             body.ResetDynamics();
-            body.Position = position + new Vector2(positionVariance.X * Variance(), positionVariance.Y * Variance());
+            body.Position = Position + new Vector2(PositionVariance.X * Variance(), PositionVariance.Y * Variance());
             body.Rotation = 0;
             body.Enabled = true;
 
-            double angle = Math.Atan2(direction.Y, direction.X) + directionVariance * Variance();
-            float impulse = power + powerVariance * Variance();
+            double angle = Math.Atan2(Direction.Y, Direction.X) + DirectionVariance * Variance();
+            float impulse = Power + PowerVariance * Variance();
             body.ApplyImpulse(new Vector2((float)Math.Cos(angle) * impulse, (float)Math.Sin(angle) * impulse));
 
             Particle particle = new Particle();
             particle.Index = index;
-            particle.LifeTime = Math.Max(.01f, lifeTime + lifeTimeVariance * Variance());
+            particle.LifeTime = Math.Max(.01f, LifeTime + LifeTimeVariance * Variance());
             particles.Add(particle);
         }
 
