@@ -38,12 +38,12 @@ namespace FarseerGames.DiverGame.Tests
             Assert.True(LevelManager.Instance.NextLevelIsValid);
         }
 
-        private static Diver StandingDiver()
+        private static Diver StandingDiver(float upperLegLength = .52f)
         {
             var diver = new Diver();
             diver.FootSize = new Vector2(.32f, .12f);
             diver.LowerLegSize = new Vector2(.16f, .52f);
-            diver.UpperLegSize = new Vector2(.2f, .52f);
+            diver.UpperLegSize = new Vector2(.2f, upperLegLength);
             diver.TorsoSize = new Vector2(.28f, .64f);
             diver.UpperArmSize = new Vector2(.12f, .4f);
             diver.ForearmSize = new Vector2(.1f, .4f);
@@ -52,6 +52,15 @@ namespace FarseerGames.DiverGame.Tests
             diver.Position = new Vector2(5, 5);
             diver.LoadPhysics(new PhysicsSimulator(Vector2.Zero));
             return diver;
+        }
+
+        [Fact]
+        public void TheKneeSitsWhereTheLegsMeetWhenTheirLengthsDiffer()
+        {
+            Diver diver = StandingDiver(.6f);
+            Vector2 knee = diver.upperLegAppendage.Position + diver.upperLegAppendage.Anchor1;
+            Vector2 lowerLegTop = diver.lowerLegAppendage.Position + diver.lowerLegAppendage.Anchor2;
+            Assert.Equal(lowerLegTop.Y, knee.Y, 4);
         }
 
         [Fact]

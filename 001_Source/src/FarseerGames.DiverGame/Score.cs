@@ -84,7 +84,7 @@ namespace FarseerGames.DiverGame
             VelocityPerpSpread = Math.Abs(max - min);
             Calculator.ProjectToAxis(ref diverPoints, ref velocity, out min, out max);
             VelocitySpread = Math.Abs(max - min);
-            HeadFirst = diver.headAppendage.Body.Position.Y < diver.torsoAppendage.Body.Position.Y;
+            HeadFirst = diver.headAppendage.Body.Position.Y > diver.torsoAppendage.Body.Position.Y;
             Position = diver.torsoAppendage.Body.Position;
             CalculateTotalScore();
         }

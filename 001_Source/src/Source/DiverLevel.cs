@@ -261,6 +261,7 @@ namespace FarseerGames.DiverGame.Levels
             state.DiverStartPosition = DiverStartPosition;
 
             state.DiverState = diverGameObject.GetState();
+            state.SpringboardSystemState = springboardSystem.GetState();
             state.BuoysState = buoysGameObject.GetState();
             state.LandscapeSystemState = landscapeSystem.GetState();
 
@@ -343,7 +344,7 @@ namespace FarseerGames.DiverGame.Levels
             {
                 UserControl foreground = (UserControl)this.GetType().Assembly.CreateInstance(ForegroundScene);
 
-                if (foreground != null) layoutRoot.Children.Insert(0, foreground);
+                if (foreground != null) layoutRoot.Children.Add(foreground);
             }
         }
 

@@ -352,8 +352,8 @@ namespace FarseerGames.DiverGame.World
 
             #region Create UpperLeg
 
-            entityAnchor1 = new Vector2(0f, lowerLegSize.Y/2f);
-            entityAnchor2 = new Vector2(0f, -lowerLegSize.Y/2f);
+            entityAnchor1 = new Vector2(0f, upperLegSize.Y/2f);
+            entityAnchor2 = new Vector2(0f, -upperLegSize.Y/2f);
 
             upperLegAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator,
                                                                                   upperLegSize,

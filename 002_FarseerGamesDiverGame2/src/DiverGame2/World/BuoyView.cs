@@ -158,6 +158,11 @@ namespace FarseerGames.DiverGame2.World
             ropeSegments[ropeSegments.Length - 1].Y1 = ConvertUnits.ToDisplayUnits(buoy.springRope.Bodies[ropeSegments.Length - 2].Position.Y);
             ropeSegments[ropeSegments.Length - 1].X2 = buoyPosition.X;
             ropeSegments[ropeSegments.Length - 1].Y2 = buoyPosition.Y;
+
+            for (int i = 0; i < ropeNodes.Length; i++)
+            {
+                RenderHelper.RenderFrameworkElement(ropeNodes[i], ConvertUnits.ToDisplayUnits(buoy.springRope.Bodies[i].Position), 0);
+            }
         }
     }
 }

@@ -77,7 +77,7 @@ namespace FarseerGames.DiverGame.GameObjects
             LandscapeState landscapeState = new LandscapeState();
             landscapeState.FrictionCoeficient = FrictionCoeficient;
             landscapeState.RestitutionCoeficient = RestitutionCoeficient;
-            landscapeState.CollisionGroup = 1002; 
+            landscapeState.CollisionGroup = CollisionGroup;
             landscapeState.LandscapeVertices = new Vertices(this.LandscapeVertices);
             landscapeState.IsStartPlatform = this.IsStartPlatform;
 

@@ -49,7 +49,13 @@ namespace FarseerGames.DiverGame.UI
         private void EnsurePopup(DialogStyle style)
         {
             if (_popup != null)
-                return; // already been called
+            {
+                // already been called: show the current content at the current size
+                _grid.Children.Remove(_content);
+                _grid.Children.Add(_content = GetContent());
+                UpdateSize();
+                return;
+            }
 
             _popup = new Popup();
 

@@ -149,6 +149,12 @@ namespace FarseerGames.DiverGame.World
             ropeSegments[ropeSegments.Length - 1].Y1 = ConvertUnits.ToDisplayUnits(buoy.springRope.Bodies[ropeSegments.Length - 2].Position.Y);
             ropeSegments[ropeSegments.Length - 1].X2 = buoyPosition.X;
             ropeSegments[ropeSegments.Length - 1].Y2 = buoyPosition.Y;
+
+            //position rope nodes
+            for (int i = 0; i < ropeNodes.Length; i++)
+            {
+                RenderHelper.RenderFrameworkElement(ropeNodes[i], ConvertUnits.ToDisplayUnits(buoy.springRope.Bodies[i].Position), 0);
+            }
         }
     }
 }
