@@ -12,6 +12,7 @@ namespace FarseerGames.DiverGame2.Tests
     /// <summary>
     /// The rules the jobs rest on, against the game's own classes.
     /// </summary>
+    [Collection("in-process")]
     public class RuleTests
     {
         [Fact]

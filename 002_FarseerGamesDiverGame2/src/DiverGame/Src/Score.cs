@@ -99,7 +99,7 @@ namespace FarseerGames.DiverGame2
             VelocitySpread = Math.Abs(max - min); //the total parallel spread
 
             //get end position and check if dive is head-first
-            HeadFirst = diver.headAppendage.Body.Position.Y < diver.torsoAppendage.Body.Position.Y;
+            HeadFirst = diver.headAppendage.Body.Position.Y > diver.torsoAppendage.Body.Position.Y;
             Position = diver.torsoAppendage.Body.Position;
 
             //finally, calculate total score

@@ -50,7 +50,13 @@ namespace FarseerGames.DiverGame2.UI
         private void EnsurePopup(DialogStyle style)
         {
             if (_popup != null)
+            {
+                // Show the current content at the current size
+                _grid.Children.Remove(_content);
+                _grid.Children.Add(_content = GetContent());
+                UpdateSize();
                 return;
+            }
 
             _popup = new Popup();
             _grid = new Grid();

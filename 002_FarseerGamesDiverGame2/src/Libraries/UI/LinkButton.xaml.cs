@@ -14,6 +14,7 @@ namespace FarseerGames.DiverGame2.UI
             ActiveColor = Colors.Gray;
             DisabledColor = Color.FromArgb(255, 100, 100, 100);
             InitializeComponent();
+            ButtonFontSize = 16;
             Loaded += new RoutedEventHandler(LinkButton_Loaded);
         }
 
@@ -108,7 +109,6 @@ namespace FarseerGames.DiverGame2.UI
 
         private void LinkButton_Loaded(object sender, RoutedEventArgs e)
         {
-            this.ButtonFontSize = 16;
             if (enabled) LinkButtonTextBlock.Foreground = new SolidColorBrush(NormalColor);
         }
 

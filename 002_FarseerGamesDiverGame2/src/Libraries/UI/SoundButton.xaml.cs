@@ -30,9 +30,9 @@ namespace FarseerGames.DiverGame2.UI
 
         private void SoundButton_Loaded(object sender, RoutedEventArgs e)
         {
-            Sound1.Stroke = new SolidColorBrush(OnColor);
-            Sound2.Stroke = new SolidColorBrush(OnColor);
-            Sound3.Stroke = new SolidColorBrush(OnColor);
+            Sound1.Stroke = new SolidColorBrush(IsOn ? OnColor : OffColor);
+            Sound2.Stroke = new SolidColorBrush(IsOn ? OnColor : OffColor);
+            Sound3.Stroke = new SolidColorBrush(IsOn ? OnColor : OffColor);
 
         }
 

@@ -272,8 +272,8 @@ namespace FarseerGames.DiverGame2.World
 
             #region Upper Leg
 
-            anchor1 = new Vector2(0, lowerLegSize.Y/2);
-            anchor2 = new Vector2(0, -lowerLegSize.Y/2);
+            anchor1 = new Vector2(0, upperLegSize.Y/2);
+            anchor2 = new Vector2(0, -upperLegSize.Y/2);
             upperLegAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, upperLegSize,
                                                                                    mass*upperLegMassFraction, anchor1,
                                                                                    anchor2,

@@ -181,6 +181,7 @@ namespace FarseerGames.DiverGame2.Levels
             diverLevelState.DiverStartPosition = this.DiverStartPosition;
 
             diverLevelState.DiverState = diverGameObject.GetState();
+            diverLevelState.SpringboardSystemState = springboardSystem.GetState();
             diverLevelState.BuoysState = buoysGameObject.GetState();
             diverLevelState.LandscapeSystemState = landscapeSystem.GetState();
             diverLevelState.SpinnerSystemState = spinnerSystem.GetState();
@@ -293,8 +294,8 @@ namespace FarseerGames.DiverGame2.Levels
             {
                 //Create the foreground scene from its class name in this assembly
                 UserControl uc = (UserControl)base.GetType().Assembly.CreateInstance(ForegroundScene);
-                //Insert the foreground scene in layoutroot
-                if (uc != null) layoutRoot.Children.Insert(0, uc);
+                //Add the foreground scene in front of the background and the level
+                if (uc != null) layoutRoot.Children.Add(uc);
             }
         }
 
@@ -439,6 +440,7 @@ namespace FarseerGames.DiverGame2.Levels
             startButton.SetValue(Canvas.TopProperty, Viewport.Height / 2);
             if (!Viewport.Children.Contains(startButton)) Viewport.Children.Add(startButton);
 
+            startButton.Click -= startButton_Click;
             startButton.Click += startButton_Click;
 
             status = Status.Inactive;
@@ -491,6 +493,7 @@ namespace FarseerGames.DiverGame2.Levels
             Page.Instance.TransitionTitleTo("d i v e   w e l l !");
             HideLevelNavigationPanel();
             HideStartButton();
+            MouseLeftButtonUp -= DiverLevel_MouseLeftButtonUp;
             MouseLeftButtonUp += DiverLevel_MouseLeftButtonUp; ;
             status = Status.Active;
             if (Started != null) Started(this, new RoutedEventArgs());

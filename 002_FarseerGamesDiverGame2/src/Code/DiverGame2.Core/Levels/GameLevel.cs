@@ -141,8 +141,8 @@ namespace FarseerGames.DiverGame2.Levels
             BuoysState buoysState = new BuoysState();
             buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(left + 10, top);
             buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(left, bottom);
-            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(right, top);
-            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(right + 10, bottom);
+            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(right - 10, top);
+            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(right, bottom);
             diverLevelState.BuoysState = buoysState;
         }
     }

@@ -40,7 +40,7 @@ namespace FarseerGames.DiverGame2.GameObjects
 
             state.FrictionCoeficient = this.FrictionCoeficient;
             state.RestitutionCoeficient=this.RestitutionCoeficient;
-            state.CollisionGroup = 1002;
+            state.CollisionGroup = CollisionGroup;
             state.LandscapeVertices = new Vertices(LandscapeVertices);
             state.IsStartPlatform = IsStartPlatform;
 

@@ -68,8 +68,14 @@ namespace FarseerGames.DiverGame2.GameObjects
             state.HubPosition = HubPosition;
             state.FrictionCoeficient = FrictionCoeficient;
             state.RestitutionCoeficient = RestitutionCoeficient;
-            state.CollisionGroup = 1002;
+            state.CollisionGroup = CollisionGroup;
             state.IsDamaging = IsDamaging;
+            state.RotationSpeed = RotationSpeed;
+            state.PathList = PathList;
+            foreach (Vertices vertices in VerticesList)
+            {
+                state.VerticesList.Add(new Vertices(vertices));
+            }
             return state;
         }
 
@@ -115,7 +121,7 @@ namespace FarseerGames.DiverGame2.GameObjects
 
         public void Update(TimeSpan elapsedTime)
         {
-            _targetAngle += RotationSpeed * elapsedTime.Milliseconds;
+            _targetAngle += RotationSpeed * (float)elapsedTime.TotalMilliseconds;
             _angleJoint.TargetAngle = _targetAngle;
         }
 
