@@ -51,7 +51,7 @@ namespace FarseerGames.FarseerGame.RenderSystem
         #region Private Methods
 
         /// <summary>
-        /// The element's RotateTransform: its own, the one in its TransformGroup, or a new one.
+        /// The element's RotateTransform: its own, the one in its TransformGroup, or a new one about its centre.
         /// </summary>
         private static RotateTransform GetRotateTransform(UIElement element)
         {
@@ -78,6 +78,7 @@ namespace FarseerGames.FarseerGame.RenderSystem
 
             rotateTransform = new RotateTransform();
             element.RenderTransform = rotateTransform;
+            element.RenderTransformOrigin = new Point(.5, .5);
             return rotateTransform;
         }
 
