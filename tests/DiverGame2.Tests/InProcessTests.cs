@@ -26,8 +26,8 @@ namespace FarseerGames.DiverGame2.Tests
             PluginHost.Click("Dive1");
             PluginHost.Advance(4000);
             // Game is compiled into both games' assemblies: reach Diver 2's through its Page, and the level through its screen.
-            object screen = typeof(Page).Assembly.GetType("FarseerGames.FarseerGame.Game").GetProperty("CurrentScreen")
-                .GetValue(typeof(Page).Assembly.GetType("FarseerGames.FarseerGame.Game").GetProperty("Instance").GetValue(null));
+            Type gameType = typeof(Page).Assembly.GetType("FarseerGames.FarseerGame.Game");
+            object screen = gameType.GetProperty("CurrentScreen").GetValue(gameType.GetProperty("Instance").GetValue(null));
             DiverLevel level = (DiverLevel)screen.GetType().GetField("screen", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
             int started = 0;
             level.Started += (sender, e) => started++;
