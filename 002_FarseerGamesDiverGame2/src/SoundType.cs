@@ -3,7 +3,7 @@ using FarseerGames.DiverGame2.World;
 namespace FarseerGames.DiverGame2
 {
     /// <summary>
-    /// Ids of the sounds the page registers; the same numbers as DiverSounds.Name, which the diver plays raw.
+    /// Ids of the sounds the page registers; the same numbers as DiverSounds.Name.
     /// </summary>
     public enum SoundType
     {

@@ -314,7 +314,7 @@ namespace FarseerGames.DiverGame2.Levels
             cheatClickCount++;
             if (cheatClickCount > 9)
             {
-                Game.Instance.SoundPlayer.Play(10);                
+                Game.Instance.SoundPlayer.Play((int)SoundType.Pain2);                
                 LevelManager.Instance.HighScoreThreshold = 0;
             }
         }

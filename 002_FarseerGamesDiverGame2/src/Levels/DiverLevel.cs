@@ -121,7 +121,7 @@ namespace FarseerGames.DiverGame2.Levels
 
         void DiverLevel_Loaded(object sender, RoutedEventArgs e)
         {
-            Game.Instance.SoundPlayer.PlayLoop((int)Sounds.OceanWaves, 0.2f);
+            Game.Instance.SoundPlayer.PlayLoop((int)SoundType.Waves, 0.2f);
         }
 
 
@@ -275,7 +275,7 @@ namespace FarseerGames.DiverGame2.Levels
             HideStartButton();
 
             Reset();
-            Game.Instance.SoundPlayer.StopLoop((int)Sounds.OceanWaves);
+            Game.Instance.SoundPlayer.StopLoop((int)SoundType.Waves);
         }
 
 
@@ -301,7 +301,7 @@ namespace FarseerGames.DiverGame2.Levels
 
         private void InitializeSound()
         {
-            Game.Instance.SoundPlayer.Play((int)Sounds.Swoosh, .0f);
+            Game.Instance.SoundPlayer.Play((int)SoundType.RespawnEnd, .0f);
         }
 
         protected void InitializeInput()
@@ -546,7 +546,7 @@ namespace FarseerGames.DiverGame2.Levels
             Page.Instance.TransitionTitleTo("d    i    v    e    r    2");
             status = Status.Resetting;
             diverGameObject.Visibility = Visibility.Collapsed;
-            Game.Instance.SoundPlayer.Play((int)Sounds.BubbleDissipate, 0.9f);
+            Game.Instance.SoundPlayer.Play((int)SoundType.RespawnStart, DiverSounds.Volume.Respawn);
             teleportOutEffect.Play(diverGameObject.Diver.Position);
 
             respawnTimer.Interval = TimeSpan.FromMilliseconds(450);
@@ -659,7 +659,7 @@ namespace FarseerGames.DiverGame2.Levels
             Reset();
             teleportInEffect.Play(diverGameObject.Diver.Position);
             diverGameObject.Visibility = Visibility.Visible;
-            Game.Instance.SoundPlayer.Play((int)Sounds.Whoosh, 0.9f);
+            Game.Instance.SoundPlayer.Play((int)SoundType.RespawnEnd, DiverSounds.Volume.Respawn);
 
             if (startAfterReset) StartDive();
 

@@ -115,7 +115,7 @@ namespace FarseerGames.DiverGame2.Levels
 
         public void Activate()
         {
-            Game.Instance.SoundPlayer.PlayLoop((int)SoundFactory.SoundId.EquipmentPower, .2f);
+            Game.Instance.SoundPlayer.PlayLoop((int)SoundType.Waves, .2f);
             Page.Instance.MainMenu.Visibility = Visibility.Visible;
         }
         public void Deactivate()
@@ -125,7 +125,7 @@ namespace FarseerGames.DiverGame2.Levels
 
         public void Dispose()
         {
-            Game.Instance.SoundPlayer.StopLoop((int)SoundFactory.SoundId.EquipmentPower);
+            Game.Instance.SoundPlayer.StopLoop((int)SoundType.Waves);
         }
 
         public void Update(TimeSpan elapsedTime)

@@ -34,7 +34,7 @@ namespace FarseerGames.DiverGame2.World
         private float neckSoftness = .05f;
         private float neckBiasFactor = .04f;
         private float neckLength = 7f;
-        private int collisionGroup = 1000;
+        private int collisionGroup = CollisionGroups.Diver;
         #endregion
 
         #region Mass constants
@@ -505,35 +505,35 @@ namespace FarseerGames.DiverGame2.World
         {
             isNeckBroke = true;
             neckJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void HipAngleJoint_Broke(object sender, EventArgs e)
         {
             isHipBroke = true;
             hipJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void ShoulderAngleJoint_Broke(object sender, EventArgs e)
         {
             isShoulderBroke = true;
             shoulderJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void ElbowAngleJoint_Broke(object sender, EventArgs e)
         {
             isElbowBroke = true;
             elbowJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void KneeAngleJoint_Broke(object sender, EventArgs e)
         {
             isKneeBroke = true;
             kneeJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void SetStrongJoints()
@@ -658,38 +658,38 @@ namespace FarseerGames.DiverGame2.World
                                 switch (collisionTag1.CollisionTagId)
                                 {
                                     case CollisionTagId.Torso:
-                                        Game.Instance.SoundPlayer.Play(new[] {7, 8});
-                                        Game.Instance.SoundPlayer.Play(new[] {14, 15});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Grunt1, DiverSounds.Name.Grunt2});
                                         break;
                                     case CollisionTagId.Head:
-                                        Game.Instance.SoundPlayer.Play(new[] {7, 8});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2});
                                         break;
                                     case CollisionTagId.UpperArm:
-                                        Game.Instance.SoundPlayer.Play(new[] {7, 8});
-                                        Game.Instance.SoundPlayer.Play(new[] {14, 15});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Grunt1, DiverSounds.Name.Grunt2});
                                         break;
                                     case CollisionTagId.ForeArm:
-                                        Game.Instance.SoundPlayer.Play(new[] {7, 8});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2});
                                         break;
                                     case CollisionTagId.UpperLeg:
-                                        Game.Instance.SoundPlayer.Play(new[] {7, 8});
-                                        Game.Instance.SoundPlayer.Play(new[] {14, 15});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Grunt1, DiverSounds.Name.Grunt2});
                                         break;
                                     case CollisionTagId.LowerLeg:
-                                        Game.Instance.SoundPlayer.Play(new[] {7, 8});
-                                        Game.Instance.SoundPlayer.Play(new[] {14, 15});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.Grunt1, DiverSounds.Name.Grunt2});
                                         break;
                                     case CollisionTagId.Foot:
-                                        Game.Instance.SoundPlayer.Play(new[] {8});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.BodyImpact2});
                                         break;
                                     default:
-                                        Game.Instance.SoundPlayer.Play(new[] {7, 8});
+                                        Game.Instance.SoundPlayer.Play(new[] {DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2});
                                         break;
                                 }
                             }
                             else if (collisionTag2.CollisionTagId == CollisionTagId.Bouy)
                             {
-                                Game.Instance.SoundPlayer.Play(17, .3f);
+                                Game.Instance.SoundPlayer.Play(DiverSounds.Name.Buoy, DiverSounds.Volume.Buoy);
                             }
                         }
                     }

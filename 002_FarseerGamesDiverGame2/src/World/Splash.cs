@@ -143,11 +143,11 @@ namespace FarseerGames.DiverGame2.World
       particleEmitterRight.Start();
 
       if (splashPower > mediumSplashThreshold)
-        Game.Instance.SoundPlayer.Play((int)GameSound.MediumSplash, 0.4f);
+        Game.Instance.SoundPlayer.Play(DiverSounds.Name.LargeSplash, DiverSounds.Volume.SplashLarge);
       else if (splashPower > smallSplashThreshold)
-        Game.Instance.SoundPlayer.Play((int)GameSound.SmallSplash, 0.6f);
+        Game.Instance.SoundPlayer.Play(DiverSounds.Name.MediumSplash, DiverSounds.Volume.SplashMedium);
       else
-        Game.Instance.SoundPlayer.Play((int)GameSound.SoftSplash, 0.4f);
+        Game.Instance.SoundPlayer.Play(DiverSounds.Name.SmallSplash, DiverSounds.Volume.SplashSmall);
     }
 
     #endregion private methods

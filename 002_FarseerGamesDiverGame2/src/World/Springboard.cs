@@ -81,7 +81,7 @@ namespace FarseerGames.DiverGame2.World
         }
 
         private void InitializeAppendages() {
-            anchorAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, AnchorSize, AnchorMass, new Vector2(0, 0), FrictionCoeficient, RestitutionCoeficient, .001f, .001f, 1001);
+            anchorAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, AnchorSize, AnchorMass, new Vector2(0, 0), FrictionCoeficient, RestitutionCoeficient, .001f, .001f, CollisionEnums.CollisionGroups.Springboard);
             anchorAppendage.Body.IsStatic = true;
 
             // put the board to the left or the right of the anchor
@@ -89,7 +89,7 @@ namespace FarseerGames.DiverGame2.World
             if (IsFacingRight == true)
                 directional = -1;
 
-            boardAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, BoardSize, BoardMass, new Vector2(directional * BoardSize.X / 2, 0), new Vector2(BoardSize.X / 2, 0), FrictionCoeficient, RestitutionCoeficient, RotationalDragCoeficient, .001f, 1001);
+            boardAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, BoardSize, BoardMass, new Vector2(directional * BoardSize.X / 2, 0), new Vector2(BoardSize.X / 2, 0), FrictionCoeficient, RestitutionCoeficient, RotationalDragCoeficient, .001f, CollisionEnums.CollisionGroups.Springboard);
             boardAppendage.Geom.Tag = new CollisionTag(CollisionEnums.CollisionTagId.Springboard, CollisionEnums.CollisionTagCategory.Springboard);
 
             anchorAppendage.Position = Position;
@@ -134,10 +134,10 @@ namespace FarseerGames.DiverGame2.World
                 if(!isSoundActive)
                 {
                     isSoundActive = true;
-                    if(!Game.Instance.SoundPlayer.IsPlaying(SoundTag.Spring))
+                    if(!Game.Instance.SoundPlayer.IsPlaying(DiverSounds.Name.DivingBoard))
                     {
                     }
-                    Game.Instance.SoundPlayer.Play(SoundTag.Spring, .4f, true);
+                    Game.Instance.SoundPlayer.Play(DiverSounds.Name.DivingBoard, DiverSounds.Volume.DivingBoard, true);
                 }
 
                 // facing right
