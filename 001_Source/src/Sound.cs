@@ -1,7 +1,7 @@
 namespace FarseerGames.DiverGame
 {
     /// <summary>
-    /// The registered sounds; the numbers are those of DiverSounds.Name, which the world objects play directly.
+    /// The registered sounds; the same numbers as DiverSounds.Name.
     /// </summary>
     public enum Sound
     {

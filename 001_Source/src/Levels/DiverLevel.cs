@@ -80,7 +80,7 @@ namespace FarseerGames.DiverGame.Levels
 
         private void DiverLevel_Loaded(object sender, RoutedEventArgs e)
         {
-            Game.Instance.SoundPlayer.PlayLoop(SoundEnums.SoundNames.diveForever, .2f);
+            Game.Instance.SoundPlayer.PlayLoop((int)Sound.Waves, .2f);
         }
         #region properties
 
@@ -328,7 +328,7 @@ namespace FarseerGames.DiverGame.Levels
             HideLevelNavigationPanel();
             HideStartButton();
             Reset();
-            Game.Instance.SoundPlayer.StopLoop(SoundEnums.SoundNames.diveForever);
+            Game.Instance.SoundPlayer.StopLoop((int)Sound.Waves);
         }
 
         private void InitializeScene()
@@ -351,7 +351,7 @@ namespace FarseerGames.DiverGame.Levels
 
         private void InitializeSound()
         {
-            Game.Instance.SoundPlayer.Play(SoundEnums.SoundNames.diveSplash3, 0);
+            Game.Instance.SoundPlayer.Play((int)Sound.SplashLarge, 0);
         }
 
         protected void InitializeInput()
@@ -573,7 +573,7 @@ namespace FarseerGames.DiverGame.Levels
             
             status = Status.Resetting;
             diverGameObject.Visibility = Visibility.Collapsed;
-            Game.Instance.SoundPlayer.Play(SoundEnums.SoundNames.diveArcadeWoosh, .9f);
+            Game.Instance.SoundPlayer.Play((int)Sound.RespawnStart, DiverSounds.Volume.Respawn);
 
             teleportOutEffect.Play(diverGameObject.Diver.Position);
 
@@ -669,7 +669,7 @@ namespace FarseerGames.DiverGame.Levels
             Reset();
             teleportInEffect.Play(diverGameObject.Diver.Position);
             diverGameObject.Visibility = Visibility.Visible;
-            Game.Instance.SoundPlayer.Play(SoundEnums.SoundNames.diveArcadeMax, .9f);
+            Game.Instance.SoundPlayer.Play((int)Sound.RespawnEnd, DiverSounds.Volume.Respawn);
 
             if (startAfterReset)
                 StartDive();

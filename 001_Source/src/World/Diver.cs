@@ -50,7 +50,7 @@ namespace FarseerGames.DiverGame.World
 
         private float neckLength = 7f;
 
-        private int collisionGroup = 1000;
+        private int collisionGroup = CollisionEnums.CollisionGroups.Diver;
 
         private float footOffset = .07f;
 
@@ -668,35 +668,35 @@ namespace FarseerGames.DiverGame.World
         {
             isNeckBroke = true;
             neckJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new int[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new int[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void HipAngleJoint_Broke(object sender, EventArgs e)
         {
             isHipBroke = true;
             hipJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new int[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new int[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void ShoulderAngleJoint_Broke(object sender, EventArgs e)
         {
             isShoulderBroke = true;
             shoulderJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new int[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new int[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void ElbowAngleJoint_Broke(object sender, EventArgs e)
         {
             isElbowBroke = true;
             elbowJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new int[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new int[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void KneeAngleJoint_Broke(object sender, EventArgs e)
         {
             isKneeBroke = true;
             kneeJoint.AngleLimitJoint.Enabled = true;
-            Game.Instance.SoundPlayer.Play(new int[] {9, 10, 11}, .3f);
+            Game.Instance.SoundPlayer.Play(new int[] {DiverSounds.Name.Pain1, DiverSounds.Name.Pain2, DiverSounds.Name.Pain3}, DiverSounds.Volume.Pain);
         }
 
         private void SetStrongJoints()
@@ -820,38 +820,38 @@ namespace FarseerGames.DiverGame.World
                                 switch (tag1.CollisionTagId)
                                 {
                                     case CollisionEnums.CollisionTagId.Torso:
-                                        Game.Instance.SoundPlayer.Play(new int[] { 7, 8 });
-                                        Game.Instance.SoundPlayer.Play(new int[] { 14, 15 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.Grunt1, DiverSounds.Name.Grunt2 });
                                         break;
                                     case CollisionEnums.CollisionTagId.Head:
-                                        Game.Instance.SoundPlayer.Play(new int[] { 7, 8 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2 });
                                         break;
                                     case CollisionEnums.CollisionTagId.UpperArm:
-                                        Game.Instance.SoundPlayer.Play(new int[] { 7, 8 });
-                                        Game.Instance.SoundPlayer.Play(new int[] { 14, 15 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.Grunt1, DiverSounds.Name.Grunt2 });
                                         break;
                                     case CollisionEnums.CollisionTagId.ForeArm:
-                                        Game.Instance.SoundPlayer.Play(new int[] { 7, 8 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2 });
                                         break;
                                     case CollisionEnums.CollisionTagId.UpperLeg:
-                                        Game.Instance.SoundPlayer.Play(new int[] { 7, 8 });
-                                        Game.Instance.SoundPlayer.Play(new int[] { 14, 15 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.Grunt1, DiverSounds.Name.Grunt2 });
                                         break;
                                     case CollisionEnums.CollisionTagId.LowerLeg:
-                                        Game.Instance.SoundPlayer.Play(new int[] { 7, 8 });
-                                        Game.Instance.SoundPlayer.Play(new int[] { 14, 15 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.Grunt1, DiverSounds.Name.Grunt2 });
                                         break;
                                     case CollisionEnums.CollisionTagId.Foot:
-                                        Game.Instance.SoundPlayer.Play(new int[] { 8 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.BodyImpact2 });
                                         break;
                                     default:
-                                        Game.Instance.SoundPlayer.Play(new int[] { 7, 8 });
+                                        Game.Instance.SoundPlayer.Play(new int[] { DiverSounds.Name.BodyImpact1, DiverSounds.Name.BodyImpact2 });
                                         break;
                                 }
                             }
                             else if (tag2.CollisionTagId == CollisionEnums.CollisionTagId.Bouy)
                             {
-                                Game.Instance.SoundPlayer.Play(17, .3f);
+                                Game.Instance.SoundPlayer.Play(DiverSounds.Name.Buoy, DiverSounds.Volume.Buoy);
                             }
                         }
                     }

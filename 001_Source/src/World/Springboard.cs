@@ -160,11 +160,11 @@ namespace FarseerGames.DiverGame.World
 
         private void InitializeAppendages()
         {
-            anchorAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, anchorSize, anchorMass, new Vector2(0, 0), frictionCoeficient, restitutionCoeficient, .001f, .001f, 1001);
+            anchorAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, anchorSize, anchorMass, new Vector2(0, 0), frictionCoeficient, restitutionCoeficient, .001f, .001f, CollisionEnums.CollisionGroups.Springboard);
             anchorAppendage.Body.IsStatic = true;
             int m = 1;
             if (isFacingRight) m = -1;
-            boardAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, boardSize, boardMass, new Vector2(m * boardSize.X / 2, 0), new Vector2(boardSize.X / 2, 0), frictionCoeficient, restitutionCoeficient, rotationalDragCoeficient, .001f, 1001);
+            boardAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, boardSize, boardMass, new Vector2(m * boardSize.X / 2, 0), new Vector2(boardSize.X / 2, 0), frictionCoeficient, restitutionCoeficient, rotationalDragCoeficient, .001f, CollisionEnums.CollisionGroups.Springboard);
             boardAppendage.Geom.Tag = new CollisionTag(CollisionEnums.CollisionTagId.Springboard, CollisionEnums.CollisionTagCategory.Springboard);
 
             anchorAppendage.Position = this.Position;
@@ -214,10 +214,10 @@ namespace FarseerGames.DiverGame.World
                 {
                     isSoundActive = true;
 
-                    if (!Game.Instance.SoundPlayer.IsPlaying(4))
+                    if (!Game.Instance.SoundPlayer.IsPlaying(DiverSounds.Name.DivingBoard))
                     {
                     }
-                    Game.Instance.SoundPlayer.Play(4, .4f, true);
+                    Game.Instance.SoundPlayer.Play(DiverSounds.Name.DivingBoard, DiverSounds.Volume.DivingBoard, true);
                     
                 }
 
