@@ -651,14 +651,14 @@ namespace FarseerGames.DiverGame.Levels
 
         private bool InSafeResetRegion(float mouseX, float mouseY)
         {
-            float largerX = ((float)Viewport.Width / 2f) - ((float)startButton.Width / 2f);
-            float lesserX = ((float)Viewport.Width / 2f) + ((float)startButton.Width / 2f);
-            float largerY = ((float)Viewport.Height / 2f);
-            float lesserY = ((float)Viewport.Height / 2f) + ((float)startButton.Height);
+            float xMin = ((float)Viewport.Width / 2f) - ((float)startButton.Width / 2f);
+            float xMax = ((float)Viewport.Width / 2f) + ((float)startButton.Width / 2f);
+            float yMin = ((float)Viewport.Height / 2f);
+            float yMax = ((float)Viewport.Height / 2f) + ((float)startButton.Height);
 
             return
-                Calculator.IsBetweenNonInclusive(mouseX, largerX, lesserX)
-                && Calculator.IsBetweenNonInclusive(mouseY, largerY, lesserY);
+                Calculator.IsBetweenNonInclusive(mouseX, xMin, xMax)
+                && Calculator.IsBetweenNonInclusive(mouseY, yMin, yMax);
         }
 
         private void respawnTimer_Tick(object sender, EventArgs e)

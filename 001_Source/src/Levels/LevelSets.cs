@@ -52,11 +52,11 @@ namespace FarseerGames.DiverGame.Levels
                     break;
 
                 case 1:
-                    LevelSet testLevelset = new LevelSet();
-                    testLevelset.Index = 1;
-                    testLevelset.ScoringStartIndex = 6;
-                    testLevelset.ScoringEnabled = true;
-                    testLevelset.Name = "Level Set 1";
+                    LevelSet levelSet = new LevelSet();
+                    levelSet.Index = 1;
+                    levelSet.ScoringStartIndex = 6;
+                    levelSet.ScoringEnabled = true;
+                    levelSet.Name = "Level Set 1";
 
                     LevelDef levelDef0 = new LevelDef();
                     levelDef0.Index = 0;
@@ -64,7 +64,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef0.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel1.png";
                     levelDef0.Name = "Dive 1-1";
                     levelDef0.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef0);
+                    levelSet.LevelDefList.Add(levelDef0);
 
                     LevelDef levelDef1 = new LevelDef();
                     levelDef1.Index = 1;
@@ -72,7 +72,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef1.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel2.png";
                     levelDef1.Name = "Dive 1-2";
                     levelDef1.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef1);
+                    levelSet.LevelDefList.Add(levelDef1);
 
                     LevelDef levelDef2 = new LevelDef();
                     levelDef2.Index = 2;
@@ -80,7 +80,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef2.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel3.png";
                     levelDef2.Name = "Dive 1-3";
                     levelDef2.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef2);
+                    levelSet.LevelDefList.Add(levelDef2);
 
                     LevelDef levelDef3 = new LevelDef();
                     levelDef3.Index = 3;
@@ -88,7 +88,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef3.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel4.png";
                     levelDef3.Name = "Dive 1-4";
                     levelDef3.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef3);
+                    levelSet.LevelDefList.Add(levelDef3);
 
                     LevelDef levelDef4 = new LevelDef();
                     levelDef4.Index = 4;
@@ -96,7 +96,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef4.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel5.png";
                     levelDef4.Name = "Dive 1-5";
                     levelDef4.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef4);
+                    levelSet.LevelDefList.Add(levelDef4);
 
                     LevelDef levelDef5 = new LevelDef();
                     levelDef5.Index = 5;
@@ -104,7 +104,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef5.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel6.png";
                     levelDef5.Name = "Dive 1-6";
                     levelDef5.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef5);
+                    levelSet.LevelDefList.Add(levelDef5);
 
                     LevelDef levelDef6 = new LevelDef();
                     levelDef6.Index = 6;
@@ -112,7 +112,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef6.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel7.png";
                     levelDef6.Name = "Dive 1-7";
                     levelDef6.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef6);
+                    levelSet.LevelDefList.Add(levelDef6);
 
                     LevelDef levelDef7 = new LevelDef();
                     levelDef7.Index = 7;
@@ -120,7 +120,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef7.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel8.png";
                     levelDef7.Name = "Dive 1-8";
                     levelDef7.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef7);
+                    levelSet.LevelDefList.Add(levelDef7);
 
                     LevelDef levelDef8 = new LevelDef();
                     levelDef8.Index = 8;
@@ -128,7 +128,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef8.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel9.png";
                     levelDef8.Name = "Dive 1-9";
                     levelDef8.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef8);
+                    levelSet.LevelDefList.Add(levelDef8);
 
                     LevelDef levelDef9 = new LevelDef();
                     levelDef9.Index = 9;
@@ -136,7 +136,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef9.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel10.png";
                     levelDef9.Name = "Dive 1-10";
                     levelDef9.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef9);
+                    levelSet.LevelDefList.Add(levelDef9);
 
                     LevelDef levelDef10 = new LevelDef();
                     levelDef10.Index = 10;
@@ -144,7 +144,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef10.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel11.png";
                     levelDef10.Name = "Dive 1-11";
                     levelDef10.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef10);
+                    levelSet.LevelDefList.Add(levelDef10);
 
                     LevelDef levelDef11 = new LevelDef();
                     levelDef11.Index = 11;
@@ -152,7 +152,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef11.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevel12.png";
                     levelDef11.Name = "Dive 1-12";
                     levelDef11.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef11);
+                    levelSet.LevelDefList.Add(levelDef11);
 
                     LevelDef levelDef12 = new LevelDef();
                     levelDef12.Index = 12;
@@ -160,7 +160,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef12.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD1.png";
                     levelDef12.Name = "Dive 1-13";
                     levelDef12.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef12);
+                    levelSet.LevelDefList.Add(levelDef12);
 
                     LevelDef levelDef13 = new LevelDef();
                     levelDef13.Index = 13;
@@ -168,7 +168,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef13.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD2.png";
                     levelDef13.Name = "Dive 1-14";
                     levelDef13.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef13);
+                    levelSet.LevelDefList.Add(levelDef13);
 
                     LevelDef levelDef14 = new LevelDef();
                     levelDef14.Index = 14;
@@ -176,7 +176,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef14.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD9.png";
                     levelDef14.Name = "Dive 1-15";
                     levelDef14.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef14);
+                    levelSet.LevelDefList.Add(levelDef14);
 
                     LevelDef levelDef15 = new LevelDef();
                     levelDef15.Index = 15;
@@ -184,7 +184,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef15.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD4.png";
                     levelDef15.Name = "Dive 1-16";
                     levelDef15.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef15);
+                    levelSet.LevelDefList.Add(levelDef15);
 
                     LevelDef levelDef16 = new LevelDef();
                     levelDef16.Index = 16;
@@ -192,7 +192,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef16.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD5.png";
                     levelDef16.Name = "Dive 1-17";
                     levelDef16.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef16);
+                    levelSet.LevelDefList.Add(levelDef16);
 
                     LevelDef levelDef17 = new LevelDef();
                     levelDef17.Index = 17;
@@ -200,7 +200,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef17.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD6.png";
                     levelDef17.Name = "Dive 1-18";
                     levelDef17.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef17);
+                    levelSet.LevelDefList.Add(levelDef17);
 
                     LevelDef levelDef18 = new LevelDef();
                     levelDef18.Index = 18;
@@ -208,7 +208,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef18.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD7.png";
                     levelDef18.Name = "Dive 1-19";
                     levelDef18.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef18);
+                    levelSet.LevelDefList.Add(levelDef18);
 
                     LevelDef levelDef19 = new LevelDef();
                     levelDef19.Index = 19;
@@ -216,7 +216,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef19.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD8.png";
                     levelDef19.Name = "Dive 1-20";
                     levelDef19.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef19);
+                    levelSet.LevelDefList.Add(levelDef19);
 
                     LevelDef levelDef20 = new LevelDef();
                     levelDef20.Index = 20;
@@ -224,7 +224,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef20.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD3.png";
                     levelDef20.Name = "Dive 1-21";
                     levelDef20.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef20);
+                    levelSet.LevelDefList.Add(levelDef20);
 
                     LevelDef levelDef21 = new LevelDef();
                     levelDef21.Index = 21;
@@ -232,7 +232,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef21.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD10.png";
                     levelDef21.Name = "Dive 1-22";
                     levelDef21.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef21);
+                    levelSet.LevelDefList.Add(levelDef21);
 
                     LevelDef levelDef22 = new LevelDef();
                     levelDef22.Index = 22;
@@ -240,7 +240,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef22.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD11.png";
                     levelDef22.Name = "Dive 1-23";
                     levelDef22.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef22);
+                    levelSet.LevelDefList.Add(levelDef22);
 
                     LevelDef levelDef23 = new LevelDef();
                     levelDef23.Index = 23;
@@ -248,7 +248,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef23.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD12.png";
                     levelDef23.Name = "Dive 1-24";
                     levelDef23.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef23);
+                    levelSet.LevelDefList.Add(levelDef23);
 
                     LevelDef levelDef24 = new LevelDef();
                     levelDef24.Index = 24;
@@ -256,7 +256,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef24.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD13.png";
                     levelDef24.Name = "Dive 1-25";
                     levelDef24.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef24);
+                    levelSet.LevelDefList.Add(levelDef24);
 
                     LevelDef levelDef25 = new LevelDef();
                     levelDef25.Index = 25;
@@ -264,7 +264,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef25.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD14.png";
                     levelDef25.Name = "Dive 1-26";
                     levelDef25.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef25);
+                    levelSet.LevelDefList.Add(levelDef25);
 
                     LevelDef levelDef26 = new LevelDef();
                     levelDef26.Index = 26;
@@ -272,7 +272,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef26.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD15.png";
                     levelDef26.Name = "Dive 1-27";
                     levelDef26.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef26);
+                    levelSet.LevelDefList.Add(levelDef26);
 
                     LevelDef levelDef27 = new LevelDef();
                     levelDef27.Index = 27;
@@ -280,7 +280,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef27.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD16.png";
                     levelDef27.Name = "Dive 1-28";
                     levelDef27.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef27);
+                    levelSet.LevelDefList.Add(levelDef27);
 
                     LevelDef levelDef28 = new LevelDef();
                     levelDef28.Index = 28;
@@ -288,7 +288,7 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef28.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD17.png";
                     levelDef28.Name = "Dive 1-29";
                     levelDef28.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef28);
+                    levelSet.LevelDefList.Add(levelDef28);
 
                     LevelDef levelDef29 = new LevelDef();
                     levelDef29.Index = 29;
@@ -296,9 +296,9 @@ namespace FarseerGames.DiverGame.Levels
                     levelDef29.ImagePath = "/Contents/LevelImages/LevelSet1/GameLevelD18.png";
                     levelDef29.Name = "Dive 1-30";
                     levelDef29.HighScore = 0;
-                    testLevelset.LevelDefList.Add(levelDef29);
+                    levelSet.LevelDefList.Add(levelDef29);
 
-                    this.Add(testLevelset.Index, testLevelset);
+                    this.Add(levelSet.Index, levelSet);
                     break;
             }
         }

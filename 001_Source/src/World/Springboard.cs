@@ -162,9 +162,9 @@ namespace FarseerGames.DiverGame.World
         {
             anchorAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, anchorSize, anchorMass, new Vector2(0, 0), frictionCoeficient, restitutionCoeficient, .001f, .001f, CollisionEnums.CollisionGroups.Springboard);
             anchorAppendage.Body.IsStatic = true;
-            int m = 1;
-            if (isFacingRight) m = -1;
-            boardAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, boardSize, boardMass, new Vector2(m * boardSize.X / 2, 0), new Vector2(boardSize.X / 2, 0), frictionCoeficient, restitutionCoeficient, rotationalDragCoeficient, .001f, CollisionEnums.CollisionGroups.Springboard);
+            int directional = 1;
+            if (isFacingRight) directional = -1;
+            boardAppendage = AppendageFactory.Instance.CreateRectangleAppendage(physicsSimulator, boardSize, boardMass, new Vector2(directional * boardSize.X / 2, 0), new Vector2(boardSize.X / 2, 0), frictionCoeficient, restitutionCoeficient, rotationalDragCoeficient, .001f, CollisionEnums.CollisionGroups.Springboard);
             boardAppendage.Geom.Tag = new CollisionTag(CollisionEnums.CollisionTagId.Springboard, CollisionEnums.CollisionTagCategory.Springboard);
 
             anchorAppendage.Position = this.Position;

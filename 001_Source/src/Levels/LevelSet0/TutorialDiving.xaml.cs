@@ -60,12 +60,12 @@ namespace FarseerGames.DiverGame.Levels
 
 
             SetState(diverLevelState);
-            Loaded += new RoutedEventHandler(TutorialControls_Loaded);
+            Loaded += new RoutedEventHandler(TutorialDiving_Loaded);
 
             ShowNextPrevious = false;
             base.Initialize();
         }
-        void TutorialControls_Loaded(object sender, RoutedEventArgs e)
+        void TutorialDiving_Loaded(object sender, RoutedEventArgs e)
         {
             HideLevelNavigationPanel();
             HideStartButton();

@@ -55,15 +55,15 @@ namespace FarseerGames.DiverGame.Levels
 
             if (!GameState.Instance.HasSeenResetMessage)
             {
-                MessageBox divingBoardMessageBox = new MessageBox();
-                divingBoardMessageBox.Closed += divingBoardMessageBox_Closed;
-                divingBoardMessageBox.Show("Quick Tip" + Environment.NewLine + "Once started, a dive can be reset at anytime." + Environment.NewLine + "Click the center of the screen for a quick reset. Click off-center to reset plus show menu buttons.", "Ok", DialogStyle.Modal);
+                MessageBox resetMessageBox = new MessageBox();
+                resetMessageBox.Closed += resetMessageBox_Closed;
+                resetMessageBox.Show("Quick Tip" + Environment.NewLine + "Once started, a dive can be reset at anytime." + Environment.NewLine + "Click the center of the screen for a quick reset. Click off-center to reset plus show menu buttons.", "Ok", DialogStyle.Modal);
                 
             }
 
         }
 
-        private void divingBoardMessageBox_Closed(object sender, EventArgs e)
+        private void resetMessageBox_Closed(object sender, EventArgs e)
         {
             GameState.Instance.HasSeenResetMessage = true;
             GameState.Save();

@@ -51,12 +51,12 @@ namespace FarseerGames.DiverGame.Levels
             //display start instructions only once.
             if (!GameState.Instance.HasSeenResetMessage)
             {
-                FarseerGames.DiverGame.UI.MessageBox divingBoardMessageBox = new FarseerGames.DiverGame.UI.MessageBox();
-                divingBoardMessageBox.Closed += new System.EventHandler(divingBoardMessageBox_Closed);
-                divingBoardMessageBox.Show("Quick Tip" + System.Environment.NewLine + "Once started, a dive can be reset at anytime." + System.Environment.NewLine + "Click the center of the screen for a quick reset. Click off-center to reset plus show menu buttons.", "Ok", DialogStyle.Modal);
+                FarseerGames.DiverGame.UI.MessageBox resetMessageBox = new FarseerGames.DiverGame.UI.MessageBox();
+                resetMessageBox.Closed += new System.EventHandler(resetMessageBox_Closed);
+                resetMessageBox.Show("Quick Tip" + System.Environment.NewLine + "Once started, a dive can be reset at anytime." + System.Environment.NewLine + "Click the center of the screen for a quick reset. Click off-center to reset plus show menu buttons.", "Ok", DialogStyle.Modal);
             }
         }
-        private void divingBoardMessageBox_Closed(object sender, System.EventArgs e)
+        private void resetMessageBox_Closed(object sender, System.EventArgs e)
         {
             GameState.Instance.HasSeenResetMessage = true;
             GameState.Save();

@@ -52,13 +52,13 @@ namespace FarseerGames.DiverGame.Levels
 			base.Initialize();
 			if (!GameState.Instance.HasSeenResetMessage)
 			{
-				FarseerGames.DiverGame.UI.MessageBox divingBoardMessageBox = new FarseerGames.DiverGame.UI.MessageBox();
-				divingBoardMessageBox.Closed += new EventHandler(divingBoardMessageBox_Closed);
-				divingBoardMessageBox.Show("Quick Tip" + Environment.NewLine + "Once started, a dive can be reset at anytime." + Environment.NewLine + "Click the center of the screen for a quick reset. Click off-center to reset plus show menu buttons.", "Ok", DialogStyle.Modal);
+				FarseerGames.DiverGame.UI.MessageBox resetMessageBox = new FarseerGames.DiverGame.UI.MessageBox();
+				resetMessageBox.Closed += new EventHandler(resetMessageBox_Closed);
+				resetMessageBox.Show("Quick Tip" + Environment.NewLine + "Once started, a dive can be reset at anytime." + Environment.NewLine + "Click the center of the screen for a quick reset. Click off-center to reset plus show menu buttons.", "Ok", DialogStyle.Modal);
 			}
 		}
 
-		private void divingBoardMessageBox_Closed(object sender, EventArgs e)
+		private void resetMessageBox_Closed(object sender, EventArgs e)
 		{
 			GameState.Instance.HasSeenResetMessage = true;
 			GameState.Save();
@@ -75,12 +75,12 @@ namespace FarseerGames.DiverGame.Levels
 		private void SetBuoys()
 		{
 			BuoysState buoysState = new BuoysState();
-			float xOffSet = 375;
-			float yOffSet = 40;
-			buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(xOffSet + yOffSet, 539);
-			buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(xOffSet + yOffSet + 10, 589);
-			buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(xOffSet, 589);
-			buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(xOffSet + 10, 539);
+			float leftAnchorX = 375;
+			float buoySpace = 40;
+			buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace, 539);
+			buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace + 10, 589);
+			buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX, 589);
+			buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX + 10, 539);
 
 			diverLevelState.BuoysState = buoysState;
 		}

@@ -61,12 +61,12 @@ namespace FarseerGames.DiverGame.Levels
 		private void SetBuoys()
 		{
 			BuoysState buoysState = new BuoysState();
-			float xOffSet = 700;
-			float yOffSet = 40;
-			buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(xOffSet + yOffSet, 539);
-			buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(xOffSet + yOffSet + 10, 589);
-			buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(xOffSet, 589);
-			buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(xOffSet + 10, 539);
+			float leftAnchorX = 700;
+			float buoySpace = 40;
+			buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace, 539);
+			buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace + 10, 589);
+			buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX, 589);
+			buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX + 10, 539);
 
 			diverLevelState.BuoysState = buoysState;
 		}

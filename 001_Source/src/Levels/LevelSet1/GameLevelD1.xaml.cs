@@ -77,12 +77,12 @@ namespace FarseerGames.DiverGame.Levels
         private void SetBuoys()
         {
             BuoysState buoysState = new BuoysState();
-            float x = 393;
-            float y = 100;
-            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(x + y, 506 + 33);
-            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(x + y + 10, 505 + 84);
-            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(x, 505 + 84);
-            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(x + 10, 506 + 33);
+            float leftAnchorX = 393;
+            float buoySpace = 100;
+            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace, 506 + 33);
+            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace + 10, 505 + 84);
+            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX, 505 + 84);
+            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX + 10, 506 + 33);
             diverLevelState.BuoysState = buoysState;
         }
 

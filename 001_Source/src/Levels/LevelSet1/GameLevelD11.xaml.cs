@@ -63,12 +63,12 @@ namespace FarseerGames.DiverGame.Levels
         private void SetBuoys()
         {
             BuoysState buoysState = new BuoysState();
-            float x = 770;
-            float y = 200;
-            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(x + y, 506 + 33);
-            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(x + y + 10, 505 + 84);
-            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(x, 505 + 84);
-            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(x + 10, 506 + 33);
+            float leftAnchorX = 770;
+            float buoySpace = 200;
+            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace, 506 + 33);
+            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace + 10, 505 + 84);
+            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX, 505 + 84);
+            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX + 10, 506 + 33);
             diverLevelState.BuoysState = buoysState;
         }
 

@@ -62,12 +62,12 @@ namespace FarseerGames.DiverGame.Levels
 		private void SetBuoys()
 		{
 			BuoysState buoysState = new BuoysState();
-			float xOffSet = 500;
-			float yOffSet = 215;
-			buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(xOffSet + yOffSet, 539);
-			buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(xOffSet + yOffSet + 10, 589);
-			buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(xOffSet, 589);
-			buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(xOffSet + 10, 539);
+			float leftAnchorX = 500;
+			float buoySpace = 215;
+			buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace, 539);
+			buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace + 10, 589);
+			buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX, 589);
+			buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX + 10, 539);
 
 			diverLevelState.BuoysState = buoysState;
 		}

@@ -66,12 +66,12 @@ namespace FarseerGames.DiverGame.Levels
         private void SetBuoys()
         {
             BuoysState buoysState = new BuoysState();
-            float xShift = 690;
-            float yShift = 220;
-            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(xShift + yShift, 0 + 539);
-            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(xShift + yShift + 10, 0 + 589);
-            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(xShift, 0 + 589);
-            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(xShift + 10, 0 + 539);
+            float leftAnchorX = 690;
+            float buoySpace = 220;
+            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace, 0 + 539);
+            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace + 10, 0 + 589);
+            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX, 0 + 589);
+            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX + 10, 0 + 539);
 
             diverLevelState.BuoysState = buoysState;
         }

@@ -69,12 +69,12 @@ namespace FarseerGames.DiverGame.Levels
         {
 
             BuoysState buoysState = new BuoysState();
-            float x = 579.0f;
-            float d = 75.0f;
-            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(x + d, 539);
-            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(x + d + 10, 589);
-            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(x, 589);
-            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(x + 10, 539);
+            float leftAnchorX = 579.0f;
+            float buoySpace = 75.0f;
+            buoysState.BuoyRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace, 539);
+            buoysState.AnchorRightPosition = ConvertUnits.ToSimUnits(leftAnchorX + buoySpace + 10, 589);
+            buoysState.AnchorLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX, 589);
+            buoysState.BuoyLeftPosition = ConvertUnits.ToSimUnits(leftAnchorX + 10, 539);
             diverLevelState.BuoysState = buoysState;
         }
 
