@@ -688,12 +688,12 @@ namespace FarseerGames.DiverGame2.Levels
         private void DiverLevel_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (DisableReset) return;
-            bool mouseNearStartButton = true;      
+            bool isDiveAgain = true;      
 
             if (status == Status.ShowingScore)
             {
                 scoreDisplay.Hide();
-                mouseNearStartButton = false;
+                isDiveAgain = false;
                 status = Status.Active;
                 levelEnded = false;
             }
@@ -704,7 +704,7 @@ namespace FarseerGames.DiverGame2.Levels
 
             if (!levelEnded)
             {
-                if (mouseNearStartButton)
+                if (isDiveAgain)
                 {
                     if (ShowNextPrevious)
                     {

@@ -53,12 +53,12 @@ namespace FarseerGames.DiverGame2.Levels
             diverLevelState.WaveGeneratorStep = ConvertUnits.ToSimUnits(1);
 
             SetState(diverLevelState);
-            Loaded += new RoutedEventHandler(TutorialControls_Loaded);
+            Loaded += new RoutedEventHandler(TutorialDiving_Loaded);
             ShowNextPrevious = false;
             base.Initialize();
         }
         
-        void TutorialControls_Loaded(object sender, RoutedEventArgs e)
+        void TutorialDiving_Loaded(object sender, RoutedEventArgs e)
         {
             HideLevelNavigationPanel();
             HideStartButton();
