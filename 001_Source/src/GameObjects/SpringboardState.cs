@@ -6,7 +6,7 @@ namespace FarseerGames.DiverGame.GameObjects
     {
         public SpringboardState()
         {
-            AnchorSize = ConvertUnits.ToSimUnits(20, 20); ;
+            AnchorSize = ConvertUnits.ToSimUnits(20, 20);
             BoardMass = 1;
             DeadZone = .1f;
             PowerFactor = 4.0f;

@@ -88,8 +88,7 @@ namespace FarseerGames.DiverGame.Levels
 
             // get the version
             Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
-            string version = assembly.FullName;
-            string[] verParts = version.Split(',');
+            string[] verParts = assembly.FullName.Split(',');
             string ver = verParts[1];    
             base.Initialize();
             txtVersion.Text = ver.Replace("=", ": ");

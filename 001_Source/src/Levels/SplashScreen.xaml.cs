@@ -20,20 +20,20 @@ namespace FarseerGames.DiverGame.Levels
 
         private void SplashScreen_Loaded(object sender, RoutedEventArgs e)
         {
-            ((Storyboard) PreFadeIn).Completed += PreFadeIn_Completed;
+            PreFadeIn.Completed += PreFadeIn_Completed;
             PreFadeIn.Begin();
 
         }
 
         void PreFadeIn_Completed(object sender, EventArgs e)
         {
-            ((Storyboard)FadeInLogo).Completed += FadeInLogo_Completed;
+            FadeInLogo.Completed += FadeInLogo_Completed;
             FadeInLogo.Begin();
         }
 
         void FadeInLogo_Completed(object sender, EventArgs e)
         {
-            ((Storyboard)FadeInText).Completed += FadeInText_Completed;
+            FadeInText.Completed += FadeInText_Completed;
             FadeInText.Begin();
         }
 
@@ -44,13 +44,13 @@ namespace FarseerGames.DiverGame.Levels
 
         void FadeInText_Completed(object sender, EventArgs e)
         {
-            ((Storyboard) FadeInHold).Completed += FadeInHold_Completed;
+            FadeInHold.Completed += FadeInHold_Completed;
             FadeInHold.Begin();
         }
 
         void FadeInHold_Completed(object sender, EventArgs e)
         {
-            ((Storyboard) FadeOut).Completed += FadeOut_Completed;
+            FadeOut.Completed += FadeOut_Completed;
             FadeOut.Begin();
         }
 

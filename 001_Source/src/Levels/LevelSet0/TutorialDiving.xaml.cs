@@ -156,7 +156,7 @@ namespace FarseerGames.DiverGame.Levels
             // Update the possition of the mouse on canvs
             if (!MouseInputEnabled)
             {
-                Transform transform = (Transform)CursorEllipse.TransformToVisual(Viewport);
+                Transform transform = CursorEllipse.TransformToVisual(Viewport);
 
                 Matrix matrix = (Matrix)transform.GetValue(MatrixTransform.MatrixProperty);
 

@@ -123,7 +123,7 @@ namespace FarseerGames.DiverGame.Levels
             message.AppendLine("3. Get dive-score greater than or equal to 7.5");
             message.AppendLine("");
             message.AppendLine("Dive Well !");            
-            return message.ToString(); ;
+            return message.ToString();
         }
 
         #region Level Update/Draw

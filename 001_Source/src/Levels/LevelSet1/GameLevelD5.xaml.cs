@@ -50,7 +50,7 @@ namespace FarseerGames.DiverGame.Levels
             diverLevelState.Message = GetMessage();
             diverLevelState.MessageTitle = "First Dive";
             diverLevelState.WaveGeneratorMax = 4f;
-            diverLevelState.WaveGeneratorMin = -4f; ;
+            diverLevelState.WaveGeneratorMin = -4f;
             diverLevelState.WaveGeneratorStep = 2.0f;
             SetState(diverLevelState);
             base.Initialize();
