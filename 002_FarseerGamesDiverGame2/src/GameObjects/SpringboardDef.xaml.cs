@@ -39,11 +39,11 @@ namespace FarseerGames.DiverGame2.GameObjects
             {
                 if (_isFacingRight)
                 {
-                    return new Point((double)Canvas.GetLeft(this), (double)Canvas.GetTop(this) + Height / 2);
+                    return new Point(Canvas.GetLeft(this), Canvas.GetTop(this) + Height / 2);
                 }
                 else //facing left
                 {
-                    return new Point((double)Canvas.GetLeft(this) + Width, (double)Canvas.GetTop(this) + Height / 2);
+                    return new Point(Canvas.GetLeft(this) + Width, Canvas.GetTop(this) + Height / 2);
                 }
             }
         }

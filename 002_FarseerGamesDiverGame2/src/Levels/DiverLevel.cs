@@ -494,7 +494,7 @@ namespace FarseerGames.DiverGame2.Levels
             HideLevelNavigationPanel();
             HideStartButton();
             MouseLeftButtonUp -= DiverLevel_MouseLeftButtonUp;
-            MouseLeftButtonUp += DiverLevel_MouseLeftButtonUp; ;
+            MouseLeftButtonUp += DiverLevel_MouseLeftButtonUp;
             status = Status.Active;
             if (Started != null) Started(this, new RoutedEventArgs());
 

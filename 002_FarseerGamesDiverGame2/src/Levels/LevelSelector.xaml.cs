@@ -54,8 +54,7 @@ namespace FarseerGames.DiverGame2.Levels
             Reset.Visibility = levelSet.ScoringEnabled ? Visibility.Visible : Visibility.Collapsed;
             int rowCount = 0;
             int colCount = 0;
-            int maxLevelsPerRow = 5;
-            int levelsPerRow = maxLevelsPerRow + 1;
+            int levelsPerRow = 6;
             foreach (LevelDef levelDef in levelSet.LevelDefList)
             {
                 if (colCount == levelsPerRow)
@@ -149,7 +148,7 @@ namespace FarseerGames.DiverGame2.Levels
         void LevelButton_Clicked(object sender, EventArgs e)
         {
             int levelIndex = ((LevelButton)sender).LevelIndex;
-            LevelManager.Instance.LoadLevel(((LevelButton)sender).LevelIndex);
+            LevelManager.Instance.LoadLevel(levelIndex);
             Page.Instance.CurrentDive = (levelIndex + 1).ToString();
         }
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using FarseerGames.DiverGame2.Levels;
 using FarseerGames.FarseerGame;
 using FarseerGames.FarseerGame.ScreenSystem;
 

@@ -65,7 +65,7 @@ namespace FarseerGames.DiverGame2.World
       waveView.LoadGraphics();
 
       fluidDragController = new FluidDragController();
-      fluidDragController.Initialize((IFluidContainer)waveController, 33f, 1.6f, 0.05f, Game.Instance.PhysicsSimulator.Gravity);
+      fluidDragController.Initialize(waveController, 33f, 1.6f, 0.05f, Game.Instance.PhysicsSimulator.Gravity);
       Game.Instance.PhysicsSimulator.Add(fluidDragController);
     }
 
