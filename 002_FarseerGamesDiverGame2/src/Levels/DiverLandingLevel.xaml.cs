@@ -55,9 +55,9 @@ namespace FarseerGames.DiverGame2.Levels
             MessageBox messageBox = sender as MessageBox;
             if (messageBox.DialogResult == MessageBox.YesNoDialogResult.No)
             {
-                MessageBox m2 = new MessageBox();
-                m2.Closed += new EventHandler(tutorialOkMessageBox_Closed);
-                m2.Show("Ok, then let's learn how to jump off cliffs so you don't break your neck!" + Environment.NewLine+Environment.NewLine+"Note: Diving is a skill with a slight learning curve so stick with it or you'll miss out on all the back-breaking fun!", "Ok", "No Thanks", DialogStyle.Modal, TextAlignment.Left, 15, 500, 250);
+                MessageBox tutorialOkMessageBox = new MessageBox();
+                tutorialOkMessageBox.Closed += new EventHandler(tutorialOkMessageBox_Closed);
+                tutorialOkMessageBox.Show("Ok, then let's learn how to jump off cliffs so you don't break your neck!" + Environment.NewLine+Environment.NewLine+"Note: Diving is a skill with a slight learning curve so stick with it or you'll miss out on all the back-breaking fun!", "Ok", "No Thanks", DialogStyle.Modal, TextAlignment.Left, 15, 500, 250);
             }            
         }
        
